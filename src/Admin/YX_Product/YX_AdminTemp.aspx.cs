@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using ChangeHope;
+using DrabeTra;
 using System.Data.SqlClient;
 
 public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
@@ -94,7 +94,7 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
             string YX_SQL;
             Exc_sql.Open();
             YX_SQL = "select * from yx_proskin order by YX_id desc";
-            ChangHope_DB s = new ChangHope_DB();
+            SolsaLio_DB s = new SolsaLio_DB();
             DataSet ds;
             ds = s.Db_ds(YX_SQL, "yx_proskin");
             dg1.DataSource = datalistbind(ds);
@@ -169,7 +169,7 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
     {
         string strsql;
         strsql = "select * from yx_proskin order by YX_id desc";
-        ChangHope_DB s = new ChangHope_DB();
+        SolsaLio_DB s = new SolsaLio_DB();
         DataSet ds;
         ds = s.Db_ds(strsql, "yx_proskin");
         PagedDataSource S;
@@ -255,7 +255,7 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
             MyComm.Parameters.AddWithValue("@yx_skincontent", value2);
             MyComm.ExecuteNonQuery();
             Exc_sql.Close();
-            ChangeHope_fc.Show_Msg("增加成功", "YX_AdminTemp.aspx");
+            DrabeTra_fc.Show_Msg("增加成功", "YX_AdminTemp.aspx");
             return;
         }
         YX_Content = "update yx_proskin set yx_skinname=@yx_skinname,yx_skincontent=@yx_skincontent where YX_id=@YX_id";
@@ -267,6 +267,6 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
         MyComm.Parameters.AddWithValue("@YX_id", Convert.ToInt32(HiddenField1.Value));
         MyComm.ExecuteNonQuery();
         Exc_sql.Close();
-        ChangeHope_fc.Show_Msg("修改成功", "YX_AdminTemp.aspx");
+        DrabeTra_fc.Show_Msg("修改成功", "YX_AdminTemp.aspx");
     }
 }

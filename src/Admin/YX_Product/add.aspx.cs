@@ -322,7 +322,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         iselectclassid = Convert.ToInt16(Request.Form["classroot"]);	//所属栏目
         if (strclassname == "")
         {
-            DrabeTra.DrabeTra_CMS.Show_Msg("名称不能为空!");
+            DrabeTra.DrabeTra_fc.Show_Msg("名称不能为空!");
         }
         YX_sql mysql = new YX_sql();
         // New ids and root ids are one above the current maxima.
@@ -339,7 +339,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             if (!myss.Read())
             {
 
-                DrabeTra.DrabeTra_CMS.Show_Msg("所属栏目已经被删除!");
+                DrabeTra.DrabeTra_fc.Show_Msg("所属栏目已经被删除!");
             }
             else
             {
@@ -400,12 +400,12 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         {
             if (iselectclassid == 0)
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("已经存在一级栏目!");
+                DrabeTra.DrabeTra_fc.Show_Msg("已经存在一级栏目!");
                 Response.End();
             }
             else
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg(strParentClassName + "中已经存在子栏目");
+                DrabeTra.DrabeTra_fc.Show_Msg(strParentClassName + "中已经存在子栏目");
                 Response.End();
             }
         }
@@ -498,7 +498,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         {
             if (slectID == iselectclassid)
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("所属栏目不能为自己");
+                DrabeTra.DrabeTra_fc.Show_Msg("所属栏目不能为自己");
             }
             if (iparentid == 0)		//原父栏目是一级栏目
             {
@@ -510,7 +510,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     // is one of its descendants.
                     if (irootid == strRootID)
                     {
-                        DrabeTra.DrabeTra_CMS.Show_Msg("不能指定该栏目的下属栏目作为所属栏目");
+                        DrabeTra.DrabeTra_fc.Show_Msg("不能指定该栏目的下属栏目作为所属栏目");
                     }
                 }
             }
@@ -521,7 +521,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 SqlDataReader yifu = mysql.Re_dr("select yx_id From yx_productclass where yx_ParentPath like '" + sparentpath + "," + slectID + "%' and yx_id=" + iselectclassid + "");
                 if (yifu.Read())
                 {
-                    DrabeTra.DrabeTra_CMS.Show_Msg("您不能指定该栏目的下属栏目作为所属栏目");
+                    DrabeTra.DrabeTra_fc.Show_Msg("您不能指定该栏目的下属栏目作为所属栏目");
                 }
 
                 yifu.Close();
@@ -784,7 +784,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
 
             }//移走一级
         }
-        DrabeTra.DrabeTra_CMS.Show_Msg("移动成功!", "add.aspx");
+        DrabeTra.DrabeTra_fc.Show_Msg("移动成功!", "add.aspx");
         Response.End();
 
     }	//移动结束
@@ -812,7 +812,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             }
             else
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("你已经在最下级!", "add.aspx");
+                DrabeTra.DrabeTra_fc.Show_Msg("你已经在最下级!", "add.aspx");
                 Response.End();
             }
             dr.Close();
@@ -849,12 +849,12 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             // move up.
             if (urootclassid == iminrootid && iparentclass == 0)
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("你已经在最顶级");
+                DrabeTra.DrabeTra_fc.Show_Msg("你已经在最顶级");
                 Response.End();
             }
             if (Convert.ToInt32(dr["yx_PrevID"]) == 0 && iparentclass != 0)
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("你已经在最顶级!");
+                DrabeTra.DrabeTra_fc.Show_Msg("你已经在最顶级!");
                 Response.End();
             }
             int b = Convert.ToInt32(dr["yx_previd"]);
@@ -915,7 +915,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             mysql.YX_ExecSql(strsql4);
             strsql6 = "update yx_productclass set yx_rootid=" + urootclassid + " where yx_rootid=" + iunrootclassid + " and yx_parentpath like '0," + iunclassid + "%'";
             mysql.YX_ExecSql(strsql6);
-            DrabeTra.DrabeTra_CMS.Show_Msg("修改成功!", "add.aspx");
+            DrabeTra.DrabeTra_fc.Show_Msg("修改成功!", "add.aspx");
             Response.End();
         }
         // Within a group, classid takes its previous sibling's order position. Its descendants
@@ -974,7 +974,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             }
 
         }
-        DrabeTra.DrabeTra_CMS.Show_Msg("修改成功!", "add.aspx");
+        DrabeTra.DrabeTra_fc.Show_Msg("修改成功!", "add.aspx");
         Response.End();
 
     }
@@ -995,7 +995,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             // A node with children stops the request here, before the procedure runs.
             if (Convert.ToInt32(chlidre[0]) > 0)
             {
-                DrabeTra.DrabeTra_CMS.Show_Msg("你所删栏目下还有子栏目，请先删除子栏目!", "add.aspx");
+                DrabeTra.DrabeTra_fc.Show_Msg("你所删栏目下还有子栏目，请先删除子栏目!", "add.aspx");
                 Response.End();
             }
         }
@@ -1010,7 +1010,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         int i = mysql.YX_PROCEDURE_NonQuery("Pro_deleteProclass", yx_mypar);
         while (i == 0)
         {
-            DrabeTra_CMS.Show_Msg("删除成功!", "add.aspx");
+            DrabeTra_fc.Show_Msg("删除成功!", "add.aspx");
             Response.End();
         }
     }

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using ChangeHope;
+using DrabeTra;
 
 public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
 {
@@ -45,7 +45,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         // request before any insert.
         if (string.IsNullOrEmpty(Request.Form["classroot"]) || Request.Form["classroot"] == "0")
         {
-            ChangeHope_fc.Show_Msg("请选择分类");
+            DrabeTra_fc.Show_Msg("请选择分类");
             Response.End();
         }
         Exsql.Open();
@@ -91,7 +91,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         AddPp(YX_pp.Text);
         // After a save the page reopens in Add mode so the next brand can be entered straight
         // away.
-        ChangeHope_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=Add");
+        DrabeTra_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=Add");
     }
 
     private void del()
@@ -106,7 +106,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         }
         finally
         {
-            ChangeHope_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=admin");
+            DrabeTra_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=admin");
         }
     }
     private PagedDataSource datalistbind(DataSet dst)
@@ -157,7 +157,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
     { 
         string strsql;
         strsql="select * from YX_PinPai";
-        ChangHope_DB s = new ChangHope_DB();
+        SolsaLio_DB s = new SolsaLio_DB();
         DataSet ds;
         // The table name passed here only names the DataSet table; rows are read through
         // Tables[0].
@@ -209,7 +209,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         {
             Exsql.Open();
             string YX_SQL="select * from YX_PinPai";
-            ChangHope_DB s=new ChangHope_DB();
+            SolsaLio_DB s=new SolsaLio_DB();
             DataSet ds;
             ds=s.Db_ds(YX_SQL,"YX_PinPai");
             dg1.DataSource=datalistbind(ds);

@@ -9,10 +9,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using DrabeTra;
-public class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequiresSessionState
+public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequiresSessionState
 {
-    protected HtmlForm form1;
-
     protected void Page_Load(object sender, EventArgs e)
     {
         Exsql.Open ();
@@ -303,18 +301,4 @@ public class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequiresSessionS
     }
 
     private YX_sql Exsql = new YX_sql();
-    protected new ProfileCommon Profile
-    {
-        get
-        {
-            return ((ProfileCommon)(this.Context.Profile));
-        }
-    }
-    protected new ASP.global_asax ApplicationInstance
-    {
-        get
-        {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
-        }
-    }
 }

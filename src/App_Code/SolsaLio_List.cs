@@ -1,0 +1,6 @@
+namespace DrabeTra
+{
+    public class SolsaLio_List
+    {
+    }
+}
