@@ -92,6 +92,15 @@ public class Site : IDisposable
         return new StreamReader(r.Content.ReadAsStream()).ReadToEnd();
     }
 
+    // Reads or writes the site's database directly, as the shop's front pages would.
+    public string Sql(string sql)
+    {
+        var p = Process.Start(new ProcessStartInfo("sqlite3", "\"" + Path.Combine(Root, "run/shop.db") + "\" \"" + sql + "\"") { RedirectStandardOutput = true });
+        string output = p.StandardOutput.ReadToEnd().Trim();
+        p.WaitForExit();
+        return output;
+    }
+
     public static Dictionary<string, string> Form(params string[] pairs)
     {
         var d = new Dictionary<string, string>();

@@ -453,10 +453,6 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         slectID = Convert.ToInt32(Request["HiddenField1"]);
         int iselectclassid;
         iselectclassid = Convert.ToInt32(Request["classroot2"]);
-        if (iselectclassid == 0)
-        {
-            DrabeTra_fc.Show_Msg("不能把一级分类移动到一级分类");
-        }
         int ioldrootid;
         string stroldpath;
         int ioldDepath;
@@ -771,13 +767,13 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     if (Convert.ToInt32(drnext["yx_parentid"]) == 0)
                     {
                         tmpnewparentpath = spath + "," + ipid;
-                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + ioldDepath + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + tmpnewparentpath + "',yx_parentid=" + iselectclassid + " where yx_ID=" + drnext["yx_id"] + "");
+                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + tmpnewparentpath + "',yx_parentid=" + iselectclassid + " where yx_ID=" + drnext["yx_id"] + "");
                     }
                     else
                     {
                         string str;
                         str = spath + "," + ipid + "," + drnext["yx_parentpath"].ToString().Replace("0,", "");
-                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + ioldDepath + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + str + "' where yx_id=" + drnext["yx_ID"] + "");
+                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + str + "' where yx_id=" + drnext["yx_ID"] + "");
                     }
                 }
                 mysql.YX_ExecSql("update yx_productclass set yx_child=yx_child+1 where yx_ID=" + iselectclassid + "");
