@@ -429,7 +429,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         pds.AllowPaging = true;
         pds.PageSize = 20;
 
-        if (fla == 3)
+        if (fla == 3 || fla == 4 || fla == 5)
         {
             int i;
             if (Request["iPage1"] != null)
@@ -518,9 +518,9 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         {
             case 0: strSql = "select * from YX_Product where 1=1 ";
                 break;
-            case 1: strSql = "select * from YX_Product where YX_Veri=0 ";
+            case 1: strSql = "select * from YX_Product where YX_Veri=1 ";
                 break;
-            case 2: strSql = "select * from YX_Product where YX_Veri=1 ";
+            case 2: strSql = "select * from YX_Product where YX_Veri=0 ";
                 break;
             case 3: strSql = "select * from yx_buyproduct where 1=1";
                 break;
@@ -1046,6 +1046,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         {
             YX_si = 1;
         }
+        readersql.Close();
         if (YX_si == 1)
         {
 
@@ -1067,7 +1068,6 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             li.Value = "0";
             DropDownList2.Items.Add(li);
         }
-        readersql.Close();
     }
 
 

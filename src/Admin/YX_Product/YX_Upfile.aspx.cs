@@ -37,7 +37,7 @@ public partial class Admin_YX_Product_YX_Upfile : System.Web.UI.Page
             filename = sjname() + "." + extention;
 
             string strPath = Server.MapPath("~") + "\\YX_UpFile\\Small\\" + filename;
-            int intLength = FileUpload1.FileContent.Length;
+            int intLength = (int)FileUpload1.FileContent.Length;
             FileUpload1.PostedFile.SaveAs(strPath);
             Response.Write("<script>parent.document.form1.imgUrl.value='" + strDir + filename + "';</script>");
         }
