@@ -52,7 +52,7 @@ public class ProductTests
         Assert.Matches("<option (selected=\"selected\" )?value=\"" + brand + "\">P1华为</option>", site.Get("AddProduct.aspx?YX_ID=" + leaf));
         string picture = Picture();
         Assert.Contains("添加商品成功", AddProduct("P1华为P60", leaf, brand, picture));
-        Assert.Contains("<td>P1华为P60</td><td>P1智能机</td><td>P1华为</td><td>" + picture + "</td>", site.Get("AddProduct.aspx?YX_FS=Admin"));
+        Assert.Contains("<td>P1华为P60</td><td>P1智能机</td><td>P1华为</td><td>" + picture + "</td>", site.Get("AddProduct.aspx?YX_FS=Admin&classroot=" + leaf));
         Assert.Equal("100,95|屏幕尺寸|6.7寸|电池容量|5000mAh", site.Sql("select YX_ProDZ, zdname1, zdvalue1, zdname2, zdvalue2 from YX_Product where YX_ID=" + Id("P1华为P60")));
         Assert.Contains("请重新选择分类", AddProduct("P1无分类", 0));
         Assert.Contains("它不是最底层的分类", AddProduct("P1父分类", parent));
@@ -111,10 +111,10 @@ public class ProductTests
         string list = site.Get("AddProduct.aspx?YX_FS=Admin");
         site.Post("AddProduct.aspx?YX_FS=Admin", Form("YX_CH", a + "," + b, "DropDownList1", "0", "Button2", "执行"), list);
         Assert.Equal("1|1", site.Sql("select group_concat(YX_Veri, '|') from YX_Product where YX_ID in (" + a + "," + b + ")"));
-        Assert.Contains("P3甲", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=1"));
+        Assert.Contains("P3甲", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=1&classroot=" + leaf));
         site.Get("AddProduct.aspx?fsh=" + a + "&fver=1");
-        Assert.Contains("P3甲", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=2"));
-        Assert.DoesNotContain("P3乙", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=2"));
+        Assert.Contains("P3甲", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=2&classroot=" + leaf));
+        Assert.DoesNotContain("P3乙", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=2&classroot=" + leaf));
         site.Post("AddProduct.aspx?YX_FS=Admin", Form("YX_CH", a + "," + b, "DropDownList1", "1", "Button2", "执行"), site.Get("AddProduct.aspx?YX_FS=Admin"));
         Assert.DoesNotContain("P3甲", site.Get("AddProduct.aspx?YX_FS=Admin"));
         Assert.Equal("", site.Sql("select YX_ID from YX_Product where YX_ID in (" + a + "," + b + ")"));
