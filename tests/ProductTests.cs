@@ -87,17 +87,17 @@ public class ProductTests
     public void ListPagesByLinksAndByThePageList()
     {
         for (int i = 0; i < 21; i++)
-            site.Sql("insert into YX_Product (YX_ProductName, YX_Class) values ('P2分页" + i + "', 0)");
+            site.Sql("insert into YX_Product (YX_ProductName, YX_Class, yx_addtime) values ('P2分页" + i + "', 0, '2000-01-01')");
         string first = site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=0");
         Assert.Contains("ipage=2&amp;YX_FS=Admin", first);
         string second = site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=0&ipage=2");
         Assert.Contains("当前页：第2/", second);
         string chosen = site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0", Form("__EVENTTARGET", "iPage", "iPage", "2"), first);
         Assert.Contains("当前页：第2/", chosen);
-        string name = Regex.Match(second, "<td>(P2分页\\d+)</td>").Groups[1].Value;
-        Assert.NotEqual("", name);
-        Assert.Contains(name + "</td>", chosen);
-        Assert.DoesNotContain(name + "</td>", first);
+        string tick = Regex.Match(second, "name=\"YX_CH\" value=\"\\d+\"").Value;
+        Assert.NotEqual("", tick);
+        Assert.Contains(tick, chosen);
+        Assert.DoesNotContain(tick, first);
     }
 
     [Fact]
@@ -138,6 +138,21 @@ public class ProductTests
         site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=3", Form("YX_CH", a + "," + b, "DropDownList4", "2", "Button3", "执行"), all);
         site.Get("Edit_Num.aspx?YX_FS=Del1&YX_MID=" + c, "AddProduct.aspx?YX_FS=Admin&YX_fla=3");
         Assert.DoesNotContain("P4求购", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=3"));
+    }
+
+    [Fact]
+    public void BuyRequestsPageByLinksAndByThePageList()
+    {
+        for (int i = 0; i < 21; i++)
+            site.Sql("insert into yx_buyproduct (YX_ProductName, yx_addtime) values ('P4分页" + i + "', '2000-01-01')");
+        string first = site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=3");
+        Assert.Contains("ipage=2&amp;YX_FS=Admin", first);
+        string second = site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=3&ipage=2");
+        Assert.Contains("当前页：第2/", second);
+        Assert.Contains("当前页：第2/", site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=3", Form("__EVENTTARGET", "iPage1", "iPage1", "2"), first));
+        string tick = Regex.Match(second, "name=\"YX_CH\" value=\"\\d+\"").Value;
+        Assert.NotEqual("", tick);
+        Assert.DoesNotContain(tick, first);
     }
 
     [Fact]

@@ -432,9 +432,9 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         if (fla == 3 || fla == 4 || fla == 5)
         {
             int i;
-            if (Request["iPage1"] != null)
+            if (Request["iPage"] != null)
             {
-                i = Convert.ToInt32(Request["iPage1"]);
+                i = Convert.ToInt32(Request["iPage"]);
             }
             else
             {
