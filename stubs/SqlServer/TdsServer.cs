@@ -30,7 +30,7 @@ class TdsServer
         db.Open();
         if (fresh)
         {
-            Exec("create table sys_procedures (name text primary key, params text, body text)", null);
+            Exec("create table sys_procedures (name text primary key, body text)");
             RunScript(File.ReadAllText(args[2]));
         }
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
@@ -50,7 +50,7 @@ class TdsServer
         foreach (string batch in Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
         {
             if (batch.Trim() != "")
-                Exec(batch, null);
+                Exec(batch);
         }
     }
 
@@ -331,16 +331,15 @@ class TdsServer
         return sql;
     }
 
-    static void Exec(string sql, Dictionary<string, object> args)
+    static void Exec(string sql)
     {
-        Match proc = Regex.Match(sql, @"^\s*create\s+proc(?:edure)?\s+(\w+)(.*?)\bas\b(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        Match proc = Regex.Match(sql, @"^\s*create\s+proc(?:edure)?\s+(\w+).*?\bas\b(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         if (proc.Success)
         {
-            using (SqliteCommand cmd = new SqliteCommand("insert into sys_procedures (name,params,body) values (@n,@p,@b)", db))
+            using (SqliteCommand cmd = new SqliteCommand("insert into sys_procedures (name,body) values (@n,@b)", db))
             {
                 cmd.Parameters.AddWithValue("@n", proc.Groups[1].Value.ToLower());
-                cmd.Parameters.AddWithValue("@p", proc.Groups[2].Value.Trim());
-                cmd.Parameters.AddWithValue("@b", proc.Groups[3].Value.Trim());
+                cmd.Parameters.AddWithValue("@b", proc.Groups[2].Value.Trim());
                 cmd.ExecuteNonQuery();
             }
             return;
@@ -374,12 +373,12 @@ class TdsServer
                             if (reader.FieldCount > 0)
                             {
                                 if (rows >= 0)
-                                    r.Done(doneToken == 0xFD ? (byte)0xFD : (byte)0xFF, 0x11, 0xC1, rows);
+                                    r.Done(doneToken, 0x11, 0xC1, rows);
                                 rows = r.ResultSet(reader);
                             }
                         } while (reader.NextResult());
                         if (rows >= 0)
-                            r.Done(doneToken == 0xFD ? (byte)0xFD : (byte)0xFF, 0x10, 0xC1, rows);
+                            r.Done(doneToken, 0x10, 0xC1, rows);
                         else if (doneToken == 0xFD)
                             r.Done(0xFD, 0x10, 0, Math.Max(reader.RecordsAffected, 0));
                         return true;
