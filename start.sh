@@ -20,6 +20,7 @@ events { worker_connections 64; }
 http {
     access_log off;
     client_max_body_size 10m;
+    client_body_buffer_size 10m;
     client_body_temp_path $run/tmp/body;
     fastcgi_temp_path $run/tmp/fastcgi;
     proxy_temp_path $run/tmp/proxy;

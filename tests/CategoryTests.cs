@@ -31,6 +31,7 @@ public class CategoryTests
         Assert.Contains("名称不能为空", site.Post("add.aspx?action=add", Form("ClassName", "", "classroot", "0", "Button2", "添加")));
         Assert.Contains("已经存在一级栏目", site.Post("add.aspx?action=add", Form("ClassName", "C2数码", "classroot", "0", "Button2", "添加")));
         Assert.Contains("中已经存在子栏目", site.Post("add.aspx?action=add", Form("ClassName", "C2相机", "classroot", parent.ToString(), "Button2", "添加")));
+        Assert.Contains("中已经存在子栏目", site.Post("add.aspx?action=add", Form("ClassName", "c2相机 ", "classroot", parent.ToString(), "Button2", "添加")));
         var tree = site.Tree();
         Assert.Single(tree, "C2数码");
         Assert.Single(tree, "C2相机");
@@ -151,5 +152,60 @@ public class CategoryActionTests
         Assert.Contains("C8新名", site.Tree());
         Assert.Equal("关键字|说明文字", site.Sql("select YX_KeysWord, YX_ClassTxt from YX_ProductClass where YX_ID=" + id));
         Assert.Contains("参数错误", site.Get("YX_EditClass.aspx?YX_MID=abc", "add.aspx"));
+    }
+}
+
+[CollectionDefinition("tree")]
+public class TreeCollection : ICollectionFixture<Site> { }
+
+// On a fresh database of its own, so that the ids are known: 1 is a prefix of 10 to 14.
+[Collection("tree")]
+public class CategoryTreeTests
+{
+    readonly Site site;
+    public CategoryTreeTests(Site site) { this.site = site; }
+
+    string Row(int id)
+    {
+        return site.Sql("select YX_ParentPath, YX_DePath from YX_ProductClass where YX_ID=" + id);
+    }
+
+    [Fact]
+    public void MovesAndReordersKeepPathsAndOrderWithIdsPastTen()
+    {
+        int phone = site.AddCategory("手机"), smart = site.AddCategory("智能手机", phone), android = site.AddCategory("安卓", smart);
+        int old = site.AddCategory("老人机", phone);
+        site.AddCategory("老人机A", old);
+        site.AddCategory("老人机B", old);
+        int parts = site.AddCategory("配件", phone);
+        site.AddCategory("充电器", parts);
+        site.AddCategory("数据线", parts);
+        int digital = site.AddCategory("数码"), camera = site.AddCategory("相机", digital), slr = site.AddCategory("单反", camera);
+        int home = site.AddCategory("家电");
+        site.AddCategory("冰箱", home);
+        Assert.Equal(13, home);
+        string[] phones = { "手机", "老人机", "老人机A", "老人机B", "智能手机", "安卓", "配件", "充电器", "数据线" };
+        string[] digitals = { "数码", "相机", "单反" }, homes = { "家电", "冰箱" };
+
+        Assert.Contains("修改成功", site.Get("add.aspx?action=uporder&yx_id=" + old));
+        Assert.Equal(phones.Concat(digitals).Concat(homes), site.Tree());
+        Assert.Equal("0", site.Sql("select count(*) from YX_ProductClass a, YX_ProductClass b where a.YX_ID<b.YX_ID and a.YX_RootID=b.YX_RootID and a.YX_OrderID=b.YX_OrderID"));
+        Assert.Contains("修改成功", site.Get("add.aspx?action=uporder&yx_id=" + digital));
+        Assert.Equal(digitals.Concat(phones).Concat(homes), site.Tree());
+
+        Assert.Contains("操作成功", site.Get("YX_UDClass.aspx?Dic=Down&YX_MID=" + digital, "add.aspx"));
+        Assert.Contains("操作成功", site.Get("YX_UDClass.aspx?Dic=Up&YX_MID=" + home, "add.aspx"));
+        Assert.Equal(phones.Concat(homes).Concat(digitals), site.Tree());
+        Assert.Equal("0", site.Sql("select YX_OrderID from YX_ProductClass where YX_ID=" + home));
+        Assert.Contains("修改成功", site.Get("add.aspx?action=uporder&yx_id=" + digital));
+        Assert.Equal(phones.Concat(digitals).Concat(homes), site.Tree());
+
+        string move = "add.aspx?action=move&yx_id=";
+        Assert.Contains("移动成功", site.Post(move + smart, Form("classroot2", "0", "Button1", "移动")));
+        Assert.Equal("0," + smart + "|1", Row(android));
+        Assert.Contains("移动成功", site.Post(move + digital, Form("classroot2", home.ToString(), "Button1", "移动")));
+        Assert.Equal("0," + home + "," + digital + "," + camera + "|3", Row(slr));
+        Assert.Contains("下属栏目作为所属栏目", site.Post(move + camera, Form("classroot2", slr.ToString(), "Button1", "移动")));
+        Assert.Equal(phones.Except(new[] { "智能手机", "安卓" }).Concat(homes).Concat(digitals).Concat(new[] { "智能手机", "安卓" }), site.Tree());
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Site;
@@ -24,7 +25,7 @@ public class ProductTests
     {
         return Form("CH1", "NO1", "CH2", name, "CH3", "关键字", "classroot", category.ToString(), "DropDownList2", brand, "imgUrl", picture, "imgUrl2", "",
             "CH6", "介绍", "CH8", "1", "CH9", "台", "YnDs", "Tr", "zdvalue1", "6.7寸", "zdvalue2", "5000mAh", "CH10", "0", "CH11", "5", "CH12", "10", "CH13", "4999",
-            "CH_X_1", "100", "CH_X_2", vip, "Button1", "添加");
+            "JF", "30", "zdname3", "颜色", "CH_X_1", "100", "CH_X_2", vip, "Button1", "添加");
     }
 
     string AddProduct(string name, int category, string brand = "0", string picture = "", string vip = "95")
@@ -53,7 +54,7 @@ public class ProductTests
         string picture = Picture();
         Assert.Contains("添加商品成功", AddProduct("P1华为P60", leaf, brand, picture));
         Assert.Contains("<td>P1华为P60</td><td>P1智能机</td><td>P1华为</td><td>" + picture + "</td>", site.Get("AddProduct.aspx?YX_FS=Admin&classroot=" + leaf));
-        Assert.Equal("100,95|屏幕尺寸|6.7寸|电池容量|5000mAh", site.Sql("select YX_ProDZ, zdname1, zdvalue1, zdname2, zdvalue2 from YX_Product where YX_ID=" + Id("P1华为P60")));
+        Assert.Equal("100,95|屏幕尺寸|6.7寸|电池容量|5000mAh|颜色|30|台", site.Sql("select YX_ProDZ, zdname1, zdvalue1, zdname2, zdvalue2, zdname3, YX_JF, YX_ProDw from YX_Product where YX_ID=" + Id("P1华为P60")));
         Assert.Contains("请重新选择分类", AddProduct("P1无分类", 0));
         Assert.Contains("它不是最底层的分类", AddProduct("P1父分类", parent));
         Assert.Contains("不是数字", AddProduct("P1坏折扣", leaf, vip: "abc"));
@@ -98,6 +99,12 @@ public class ProductTests
         Assert.NotEqual("", tick);
         Assert.Contains(tick, chosen);
         Assert.DoesNotContain(tick, first);
+        string found = site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("keyword", "P2分页", "searchtype", "3"), first);
+        Assert.Contains("共有21条记录", found);
+        string next = WebUtility.HtmlDecode(Regex.Match(found, "id=\"next\" href=\"[^\"?]*\\?([^\"]+)\"").Groups[1].Value);
+        Assert.Contains("共有21条记录", site.Get("AddProduct.aspx?" + next));
+        string box = Regex.Match(found, "name=\"keyword\" value=\"([^\"]*)\"").Groups[1].Value;
+        Assert.Contains("共有21条记录", site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("__EVENTTARGET", "iPage", "iPage", "2", "keyword", box, "searchtype", "3"), found));
     }
 
     [Fact]
@@ -182,14 +189,17 @@ public class ProductTests
     [Fact]
     public void FlagsAreEditedAndShown()
     {
-        AddProduct("P7属性", site.AddCategory("P7分类"));
+        int leaf = site.AddCategory("P7分类");
+        AddProduct("P7属性", leaf);
         string url = "YX_Edit_Pro.aspx?YX_MID=" + Id("P7属性");
-        site.Post(url, Form("CH15", "on", "CH17", "on", "Button1", "修改"), site.Get(url));
         string page = site.Get(url);
-        Assert.Contains("name=\"CH15\" checked", page);
+        string recommend = Regex.Match(page, "name=\"(CH\\d+)\" /><label for=\"CH\\d+\">推荐</label>").Groups[1].Value;
+        site.Post(url, Form(recommend, "on", "CH17", "on", "Button1", "修改"), page);
+        page = site.Get(url);
+        Assert.Contains("name=\"" + recommend + "\" checked", page);
         Assert.Contains("name=\"CH17\" checked", page);
         Assert.DoesNotContain("name=\"CH14\" checked", page);
-        Assert.Equal("0|1|0|1", site.Sql("select YX_Tj, YX_sptj, YX_Sm, YX_Display from YX_Product where YX_ID=" + Id("P7属性")));
+        Assert.Contains("<span style='color:red'>推荐</span> <span style='color:#cccccc'>特价</span> <span style='color:red'>新品</span>", site.Get("AddProduct.aspx?YX_FS=Admin&classroot=" + leaf));
     }
 
     [Fact]

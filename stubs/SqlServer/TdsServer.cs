@@ -5,6 +5,7 @@
 // Usage: mono TdsServer.exe <port> <database file> <T-SQL script to run on a new database>
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -26,6 +27,7 @@ class TdsServer
     {
         int port = int.Parse(args[0]);
         bool fresh = !File.Exists(args[1]);
+        SqliteFunction.RegisterFunction(typeof(ChinesePrcCiAs));
         db = new SqliteConnection("Data Source=" + args[1]);
         db.Open();
         if (fresh)
@@ -324,6 +326,8 @@ class TdsServer
     static string Rewrite(string sql)
     {
         sql = Regex.Replace(sql, @"getdate\(\)", "(datetime('now','localtime'))", RegexOptions.IgnoreCase);
+        if (Regex.IsMatch(sql, @"^\s*create\s+table\b", RegexOptions.IgnoreCase))
+            sql = Regex.Replace(sql, @"\b(n?varchar\s*\(\s*\w+\s*\)|n?char\s*\(\s*\d+\s*\)|n?text)(?=\s*[,)\s])", "$1 collate nocase", RegexOptions.IgnoreCase);
         sql = Regex.Replace(sql, @"\bint\s+identity\s*\(\s*1\s*,\s*1\s*\)(\s+(not\s+null|primary\s+key))*", "integer primary key autoincrement", RegexOptions.IgnoreCase);
         Match top = Regex.Match(sql, @"^(\s*select\s+(?:distinct\s+)?)top\s+(\d+)\s+", RegexOptions.IgnoreCase);
         if (top.Success)
@@ -392,6 +396,18 @@ class TdsServer
                     r.Done(0xFD, 0x02, 0, 0);
                 return false;
             }
+        }
+    }
+
+    // Text columns are declared "collate nocase" (so that the sqlite3 tool still reads them), and
+    // here nocase compares as the announced Chinese_PRC_CI_AS does: case, kana and width ignored,
+    // and trailing blanks ignored, as SQL Server's = does.
+    [SqliteFunction(Name = "NOCASE", FuncType = FunctionType.Collation)]
+    class ChinesePrcCiAs : SqliteFunction
+    {
+        public override int Compare(string a, string b)
+        {
+            return CultureInfo.InvariantCulture.CompareInfo.Compare(a.TrimEnd(' '), b.TrimEnd(' '), CompareOptions.IgnoreCase | CompareOptions.IgnoreKanaType | CompareOptions.IgnoreWidth);
         }
     }
 

@@ -60,7 +60,7 @@
             <asp:Button ID="Button1" runat="server" Text="添加" OnClick="Button1_Click" />
         </asp:Panel>
         <asp:Panel ID="Panel2" runat="server">
-            <%= ss1() %> <%= ss2() %> <input type="text" name="keyword" />
+            <%= ss1() %> <%= ss2() %> <input type="text" name="keyword" value="<%= HttpUtility.HtmlEncode(searchkey) %>" />
             <select name="searchtype"><option value="1">全部</option><option value="2">按ID</option><option value="3">按名称</option><option value="4">按会员</option>
                 <option value="5">已审核</option><option value="6">未审核</option><option value="7">赠送积分</option><option value="8">推荐</option><option value="9">特价</option><option value="10">新品</option></select>
             <input type="button" value="搜索" onclick="search()" />

@@ -125,6 +125,10 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             {
                 searchkey = HttpUtility.UrlDecode(Request.Form["keyword"].ToString());
             }
+            else if (Request.QueryString["searchkey"] != null)
+            {
+                searchkey = Request.QueryString["searchkey"];
+            }
 
             if (Request["searchtype"] != null)
             {
@@ -135,13 +139,15 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         }
         else
         {
-            
-            JF.Text = "0";
-            bindzdname(TypeId);
+            if (!IsPostBack)
+            {
+                JF.Text = "0";
+                bindzdname(TypeId);
+                CH9.Text = "元";
+            }
             this.Panel2.Visible = false;
             this.Panel1.Visible = true;
             this.Panel4.Visible = false;
-            CH9.Text = "元";
         }
     }
     public string Bindzd()
@@ -668,7 +674,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
     }
     #endregion
     #region 成员变量
-    private string searchkey = "";
+    protected string searchkey = "";
     private string searchtype = "";
     #endregion
     #region 返回字段名称

@@ -6,8 +6,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:CheckBox ID="CH14" runat="server" Text="赠送积分" /> <asp:CheckBox ID="CH15" runat="server" Text="推荐" />
-        <asp:CheckBox ID="CH16" runat="server" Text="特价" /> <asp:CheckBox ID="CH17" runat="server" Text="新品" />
+        <asp:CheckBox ID="CH14" runat="server" Text="赠送积分" /> <asp:CheckBox ID="CH15" runat="server" Text="精选" />
+        <asp:CheckBox ID="CH16" runat="server" Text="推荐" /> <asp:CheckBox ID="CH17" runat="server" Text="新品" />
         <asp:Button ID="Button1" runat="server" Text="修改" OnClick="Button1_Click" />
     </form>
 </body>

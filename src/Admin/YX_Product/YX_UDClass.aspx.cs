@@ -50,9 +50,38 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                  // each descendant's YX_ParentPath starts with this category's path followed by
                  // its own ID. It stays 0 when YX_Child is 0, and it is how many order slots the
                  // moved block carries with it.
-                 SqlStr="select count(*) from YX_ProductClass where YX_ParentPath like '"+ParentPath+"%'";
+                 SqlStr="select count(*) from YX_ProductClass where (YX_ParentPath='"+ParentPath+"' or YX_ParentPath like '"+ParentPath+",%')";
                  DataSet DsCount=Db.Db_ds(SqlStr,"temp4");
                  Counts=Convert.ToInt16(DsCount.Tables["temp4"].Rows[0][0]);
+            }
+            if(Convert.ToInt32(Ds.Tables["temp1"].Rows[0]["YX_ParentID"])==0 && (Srt=="Up"?PrevID:NextID)!=0)    //一级类别
+            {
+                // The tree lists top-level groups by YX_RootID, so the two groups trade YX_RootID,
+                // every row of each, and YX_OrderID stays as it is.
+                int RootID=Convert.ToInt32(Ds.Tables["temp1"].Rows[0]["YX_RootID"]);
+                SqlCommand Cmd=new SqlCommand("select YX_PrevID,YX_NextID,YX_RootID from YX_ProductClass where YX_ID=@ID",Exsql.con);
+                Cmd.Parameters.AddWithValue("@ID",Srt=="Up"?PrevID:NextID);
+                SqlDataReader Other=Cmd.ExecuteReader();
+                Other.Read();
+                int UpID=Srt=="Up"?Convert.ToInt32(ChID):NextID;       //上移的类
+                int DownID=Srt=="Up"?PrevID:Convert.ToInt32(ChID);     //下移的类
+                int UpNextID=Srt=="Up"?NextID:Convert.ToInt32(Other["YX_NextID"]);
+                int DownPrevID=Srt=="Up"?Convert.ToInt32(Other["YX_PrevID"]):PrevID;
+                int OtherRootID=Convert.ToInt32(Other["YX_RootID"]);
+                Other.Close();
+                Cmd=new SqlCommand("update YX_ProductClass set YX_RootID=case YX_RootID when @RootID then @OtherRootID else @RootID end where YX_RootID in (@RootID,@OtherRootID);"
+                    +"update YX_ProductClass set YX_PrevID=case YX_ID when @UpID then @DownPrevID when @DownID then @UpID else @DownID end where YX_ID in (@UpID,@DownID,@UpNextID);"
+                    +"update YX_ProductClass set YX_NextID=case YX_ID when @UpID then @DownID when @DownID then @UpNextID else @UpID end where YX_ID in (@UpID,@DownID,@DownPrevID)",Exsql.con);
+                Cmd.Parameters.AddWithValue("@RootID",RootID);
+                Cmd.Parameters.AddWithValue("@OtherRootID",OtherRootID);
+                Cmd.Parameters.AddWithValue("@UpID",UpID);
+                Cmd.Parameters.AddWithValue("@DownID",DownID);
+                Cmd.Parameters.AddWithValue("@UpNextID",UpNextID);
+                Cmd.Parameters.AddWithValue("@DownPrevID",DownPrevID);
+                Cmd.ExecuteNonQuery();
+                Response.Write("<script>alert(\"操作成功！\");location.href=\""+Url+"\"</script>");
+                Response.End ();
+                return;
             }
             Ds.Clear ();
             if(Srt=="Up")    //向上移动
@@ -82,7 +111,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     int Pcounts=0 ;
                     if(PChild>0)
                     {
-                        SqlStr="select count(*) from YX_ProductClass where YX_ParentPath like '"+PParentPath+"%'";
+                        SqlStr="select count(*) from YX_ProductClass where (YX_ParentPath='"+PParentPath+"' or YX_ParentPath like '"+PParentPath+",%')";
                         DataSet PrsCount=Db.Db_ds(SqlStr,"temp3");
                         Pcounts=Convert.ToInt16(PrsCount.Tables["temp3"].Rows[0][0]);
                     }
@@ -94,7 +123,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     {
                         // Descendants shift by the same amount as their parent so the block stays
                         // contiguous. In the example, 9 becomes 6.
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID-1-"+Pcounts+" where YX_ParentPath like '"+ParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID-1-"+Pcounts+" where (YX_ParentPath='"+ParentPath+"' or YX_ParentPath like '"+ParentPath+",%')";
                         Exsql.Executesql(SqlStr);
                     }
                     //下级数据
@@ -104,7 +133,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //上级子类
                     if(PChild>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+ 1+"+Counts+" where YX_ParentPath like '"+PParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+ 1+"+Counts+" where (YX_ParentPath='"+PParentPath+"' or YX_ParentPath like '"+PParentPath+",%')";
                         Exsql.Executesql(SqlStr);
                     }
                     // Relink the sibling before the pair so its next link points at the category
@@ -131,7 +160,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     int pcounts=0 ;
                     if(PChild>0)
                     {
-                        SqlStr="select count(*) from YX_ProductClass where YX_ParentPath like '"+PParentPath+"%'";
+                        SqlStr="select count(*) from YX_ProductClass where (YX_ParentPath='"+PParentPath+"' or YX_ParentPath like '"+PParentPath+",%')";
                         DataSet PrsCount=Db.Db_ds(SqlStr,"temp_prv");
                         pcounts=Convert.ToInt16(PrsCount.Tables["temp_prv"].Rows[0][0]);
                         PrsCount.Clear ();
@@ -142,7 +171,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //本级数据
                     if(Child>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID-1-"+pcounts+" where YX_ParentPath like '"+ParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID-1-"+pcounts+" where (YX_ParentPath='"+ParentPath+"' or YX_ParentPath like '"+ParentPath+",%')";
                         Exsql.Executesql(SqlStr);
                     }
                     //下级数据
@@ -151,7 +180,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //上级子类
                     if(PChild>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+ 1+"+Counts+" where YX_ParentPath like '"+PParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+ 1+"+Counts+" where (YX_ParentPath='"+PParentPath+"' or YX_ParentPath like '"+PParentPath+",%')";
                         Exsql.Executesql(SqlStr);
                     }
                     SqlStr="update YX_ProductClass set YX_NextID="+ChID+" where YX_ID="+PPrevID;
@@ -190,7 +219,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     int NCounts=0 ;
                     if(NChild>0)
                     {
-                        SqlStr="select count(*) from YX_ProductClass where YX_ParentPath like '"+NParentPath+"%'";
+                        SqlStr="select count(*) from YX_ProductClass where (YX_ParentPath='"+NParentPath+"' or YX_ParentPath like '"+NParentPath+",%')";
                         DataSet DsCount=Db.Db_ds(SqlStr,"temp3");
                         NCounts=Convert.ToInt16(DsCount.Tables["temp3"].Rows[0][0]);
                     }
@@ -208,7 +237,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //本级子类
                     if(Child>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+1+"+NCounts+" where YX_ParentPath like '"+ParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+1+"+NCounts+" where (YX_ParentPath='"+ParentPath+"' or YX_ParentPath like '"+ParentPath+",%')";
                         Mycmd.CommandText =SqlStr;
                         Mycmd.Connection =Exsql.con;
                         Mycmd.ExecuteNonQuery (); 
@@ -221,7 +250,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //下级子类
                     if(NChild>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID- 1-"+Counts+" where YX_ParentPath like '"+NParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID- 1-"+Counts+" where (YX_ParentPath='"+NParentPath+"' or YX_ParentPath like '"+NParentPath+",%')";
                         Mycmd.CommandText =SqlStr;
                         Mycmd.Connection =Exsql.con;
                         Mycmd.ExecuteNonQuery (); 
@@ -250,7 +279,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     int NCounts=0 ;
                     if(NChild>0)
                     {
-                        SqlStr="select count(*) from YX_ProductClass where YX_ParentPath like '"+NParentPath+"%'";
+                        SqlStr="select count(*) from YX_ProductClass where (YX_ParentPath='"+NParentPath+"' or YX_ParentPath like '"+NParentPath+",%')";
                         DataSet DsCount=Db.Db_ds(SqlStr,"temp3");
                         NCounts=Convert.ToInt16(DsCount.Tables["temp3"].Rows[0][0]);
                         DsCount.Clear ();
@@ -264,7 +293,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //本级子类
                     if(Child>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+1+"+NCounts+" where YX_ParentPath like '"+ParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID+1+"+NCounts+" where (YX_ParentPath='"+ParentPath+"' or YX_ParentPath like '"+ParentPath+",%')";
                         Mycmd.CommandText =SqlStr;
                         Mycmd.Connection =Exsql.con;
                         Mycmd.ExecuteNonQuery (); 
@@ -277,7 +306,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                     //下级子类
                     if(NChild>0)
                     {
-                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID- 1-"+Counts+" where YX_ParentPath like '"+NParentPath+"%'";
+                        SqlStr="update YX_ProductClass set YX_OrderID=YX_OrderID- 1-"+Counts+" where (YX_ParentPath='"+NParentPath+"' or YX_ParentPath like '"+NParentPath+",%')";
                         Mycmd.CommandText =SqlStr;
                         Mycmd.Connection =Exsql.con;
                         Mycmd.ExecuteNonQuery (); 

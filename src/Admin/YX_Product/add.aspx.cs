@@ -514,7 +514,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             {
                 // A node's own descendants have paths that start with its parent path followed by
                 // its id. Choosing one of them as the new parent is rejected.
-                SqlDataReader yifu = mysql.Re_dr("select yx_id From yx_productclass where yx_ParentPath like '" + sparentpath + "," + slectID + "%' and yx_id=" + iselectclassid + "");
+                SqlDataReader yifu = mysql.Re_dr("select yx_id From yx_productclass where (yx_ParentPath='" + sparentpath + "," + slectID + "' or yx_ParentPath like '" + sparentpath + "," + slectID + ",%') and yx_id=" + iselectclassid + "");
                 if (yifu.Read())
                 {
                     DrabeTra.DrabeTra_fc.Show_Msg("您不能指定该栏目的下属栏目作为所属栏目");
@@ -594,7 +594,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 {
                     tmpnewparentpath = tmpnewparentpath + ",";
                     string strSQL;
-                    strSQL = "select * From yx_productclass where yx_ParentPath like '%" + tmpnewparentpath + slectID + "%'";
+                    strSQL = "select * From yx_productclass where yx_ParentPath='" + tmpnewparentpath + slectID + "' or yx_ParentPath like '" + tmpnewparentpath + slectID + ",%'";
 
                     SqlDataAdapter adapterproc = new SqlDataAdapter(strSQL, mysql.con); 	//定义SqlDataAdapter对象实例adapter
                     DataSet setproc = new DataSet();
@@ -604,10 +604,10 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     for (int myforeach = 0; myforeach < tableproc.Rows.Count; myforeach++)
                     {
                         DataRow drproc = tableproc.Rows[myforeach];
-                        // Removing the old prefix "…,id's old parent path," keeps only the part of
-                        // each descendant's path from the moved node down. Each depth then drops
-                        // by the moved node's old depth.
-                        allpath = drproc["yx_ParentPath"].ToString().Replace(tmpnewparentpath, "");
+                        // Replacing the old prefix "…,id's old parent path," with "0," keeps the part
+                        // of each descendant's path from the moved node down under the top level.
+                        // Each depth then drops by the moved node's old depth.
+                        allpath = drproc["yx_ParentPath"].ToString().Replace(tmpnewparentpath, "0,");
                         mysql.Executesql("update yx_productclass set yx_depath=yx_depath-" + ioldDepath + ",yx_rootid=" + maxroot + ",yx_ParentPath='" + allpath + "' where yx_id=" + Convert.ToInt32(drproc["yx_id"]) + "");
                     }
                 }
@@ -617,7 +617,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             else if (iparentid > 0 && iselectclassid > 0)
             {
                 tmpnewparentpath = tmpnewparentpath + ",";
-                iothe = mysql.YX_Execint("select count(*) From yx_productclass where yx_ParentPath like '%" + tmpnewparentpath + slectID + "%'");
+                iothe = mysql.YX_Execint("select count(*) From yx_productclass where yx_ParentPath='" + tmpnewparentpath + slectID + "' or yx_ParentPath like '" + tmpnewparentpath + slectID + ",%'");
                 SqlDataReader moveclass;
                 moveclass = mysql.Re_dr("select * From yx_productclass where yx_id=" + iselectclassid + "");
                 int ich = 0;
@@ -677,7 +677,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
 
                 mysql.YX_ExecSql("update yx_productclass set yx_depath=" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+1,yx_rootid=" + itmpdep + ",yx_ParentID=" + iselectclassid + ",yx_ParentPath='" + spath + "," + ipid + "',yx_PrevID=" + iprevid + ",yx_NextID=0 where yx_id=" + slectID + "");
                 string strsql;
-                strsql = "select * From yx_productclass where yx_ParentPath like '%" + tmpnewparentpath + slectID + "%' order by yx_OrderID";
+                strsql = "select * From yx_productclass where yx_ParentPath='" + tmpnewparentpath + slectID + "' or yx_ParentPath like '" + tmpnewparentpath + slectID + ",%' order by yx_OrderID";
                 SqlDataAdapter adapternext = new SqlDataAdapter(strsql, mysql.con); 	//定义SqlDataAdapter对象实例adapter
                 DataSet setnext = new DataSet();
                 adapternext.Fill(setnext, "tabn1");
@@ -772,7 +772,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     else
                     {
                         string str;
-                        str = spath + "," + ipid + "," + drnext["yx_parentpath"].ToString().Replace("0,", "");
+                        str = spath + "," + ipid + "," + drnext["yx_parentpath"].ToString().Substring(2);
                         mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + str + "' where yx_id=" + drnext["yx_ID"] + "");
                     }
                 }
@@ -909,7 +909,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             mysql.YX_ExecSql(strsql5);
             strsql4 = "update yx_productclass set yx_previd=" + classid + ",yx_nextid=" + iNextClassID + ",yx_rootid=" + urootclassid + " where yx_id=" + iunclassid + "";
             mysql.YX_ExecSql(strsql4);
-            strsql6 = "update yx_productclass set yx_rootid=" + urootclassid + " where yx_rootid=" + iunrootclassid + " and yx_parentpath like '0," + iunclassid + "%'";
+            strsql6 = "update yx_productclass set yx_rootid=" + urootclassid + " where yx_rootid=" + iunrootclassid + " and (yx_parentpath='0," + iunclassid + "' or yx_parentpath like '0," + iunclassid + ",%')";
             mysql.YX_ExecSql(strsql6);
             DrabeTra.DrabeTra_fc.Show_Msg("修改成功!", "add.aspx");
             Response.End();
@@ -926,7 +926,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             string tmpPath;
             tmpPath = strupclassname + "," + classid + "";
             string strsqls;
-            strsqls = "select * from yx_productclass where yx_parentpath like '" + tmpPath + "%' and yx_rootid=" + urootclassid + " order by yx_orderid  ";
+            strsqls = "select * from yx_productclass where (yx_parentpath='" + tmpPath + "' or yx_parentpath like '" + tmpPath + ",%') and yx_rootid=" + urootclassid + " order by yx_orderid  ";
             SqlDataAdapter adapterproc = new SqlDataAdapter(strsqls, mysql.con); 	//定义SqlDataAdapter对象实例adapter
             DataSet setproc = new DataSet();
             adapterproc.Fill(setproc, "sontab");
@@ -941,7 +941,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
 
             }
 
-            tmpOrderID = tmp + Convert.ToInt32(tableproc.Rows.Count);
+            tmpOrderID = tmp + 1;
         }
         else
         {
@@ -954,7 +954,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             string xPath;
             xPath = sunparentpath + "," + iunclassid;
             string strsqlx;
-            strsqlx = "select * from yx_productclass where yx_parentpath like '" + xPath + "%' and yx_rootid=" + iunrootclassid + " order by yx_orderid  ";
+            strsqlx = "select * from yx_productclass where (yx_parentpath='" + xPath + "' or yx_parentpath like '" + xPath + ",%') and yx_rootid=" + iunrootclassid + " order by yx_orderid  ";
             SqlDataAdapter adapterprocx = new SqlDataAdapter(strsqlx, mysql.con); 	//定义SqlDataAdapter对象实例adapter
             DataSet setprocx = new DataSet();
             adapterprocx.Fill(setprocx, "sontab");
