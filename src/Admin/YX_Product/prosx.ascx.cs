@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using System.Web;
@@ -20,7 +21,10 @@ public partial class Admin_YX_Product_prosx : System.Web.UI.UserControl
         if (NOSet != 1)
         {
             YX_sql mysql = new YX_sql();
-            SqlDataReader dr = mysql.Re_dr("select * from YX_prosx where YX_parentid=0 and YX_classid=" + Classid);
+            mysql.Open();
+            SqlCommand cmd = new SqlCommand("select * from YX_prosx where YX_parentid=0 and YX_classid=@classid", mysql.con);
+            cmd.Parameters.AddWithValue("@classid", Classid);
+            SqlDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             while (dr.Read())
             {
                 str.Append("<option value=" + dr["YX_ID"] + (Convert.ToInt32(dr["YX_ID"]) == SelectID ? " selected" : "") + ">├" + HttpUtility.HtmlEncode(dr["YX_name"].ToString()) + "</option>");
