@@ -104,7 +104,12 @@ public class ProductTests
         string next = WebUtility.HtmlDecode(Regex.Match(found, "id=\"next\" href=\"[^\"?]*\\?([^\"]+)\"").Groups[1].Value);
         Assert.Contains("共有21条记录", site.Get("AddProduct.aspx?" + next));
         string box = Regex.Match(found, "name=\"keyword\" value=\"([^\"]*)\"").Groups[1].Value;
-        Assert.Contains("共有21条记录", site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("__EVENTTARGET", "iPage", "iPage", "2", "keyword", box, "searchtype", "3"), found));
+        string select = Regex.Match(found, "<select name=\"searchtype\">.*?</select>", RegexOptions.Singleline).Value;
+        Match type = Regex.Match(select, "value=\"(\\d+)\" selected");
+        string paged = site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("__EVENTTARGET", "iPage", "iPage", "2", "keyword", box,
+            "searchtype", type.Success ? type.Groups[1].Value : Regex.Match(select, "value=\"(\\d+)\"").Groups[1].Value), found);
+        Assert.Contains("当前页：第2/2页", paged);
+        Assert.Contains("<td>P2分页", paged);
     }
 
     [Fact]

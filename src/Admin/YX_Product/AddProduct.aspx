@@ -61,8 +61,8 @@
         </asp:Panel>
         <asp:Panel ID="Panel2" runat="server">
             <%= ss1() %> <%= ss2() %> <input type="text" name="keyword" value="<%= HttpUtility.HtmlEncode(searchkey) %>" />
-            <select name="searchtype"><option value="1">全部</option><option value="2">按ID</option><option value="3">按名称</option><option value="4">按会员</option>
-                <option value="5">已审核</option><option value="6">未审核</option><option value="7">赠送积分</option><option value="8">推荐</option><option value="9">特价</option><option value="10">新品</option></select>
+            <select name="searchtype"><option value="1">全部</option><option value="2"<%= Request["searchtype"] == "2" ? " selected" : "" %>>按ID</option><option value="3"<%= Request["searchtype"] == "3" ? " selected" : "" %>>按名称</option><option value="4"<%= Request["searchtype"] == "4" ? " selected" : "" %>>按会员</option>
+                <option value="5"<%= Request["searchtype"] == "5" ? " selected" : "" %>>已审核</option><option value="6"<%= Request["searchtype"] == "6" ? " selected" : "" %>>未审核</option><option value="7"<%= Request["searchtype"] == "7" ? " selected" : "" %>>赠送积分</option><option value="8"<%= Request["searchtype"] == "8" ? " selected" : "" %>>推荐</option><option value="9"<%= Request["searchtype"] == "9" ? " selected" : "" %>>特价</option><option value="10"<%= Request["searchtype"] == "10" ? " selected" : "" %>>新品</option></select>
             <input type="button" value="搜索" onclick="search()" />
             <asp:DataGrid ID="dg1" runat="server" AutoGenerateColumns="False" OnItemDataBound="dg1_ItemDataBound">
                 <Columns>
