@@ -59,6 +59,9 @@ public class BrandTests
         string id = site.Sql("select YX_ID from YX_PinPai where YX_PinPaiName='B3删除'");
         site.Get("AdminPPai.aspx?YX_FS=Del&YX_MID=" + id);
         Assert.DoesNotContain("B3删除", site.Get("AdminPPai.aspx"));
+        site.Sql("insert into YX_PinPai (YX_ID, YX_PinPaiName, YX_ClassID) values (40000, 'B3大号', 0)");
+        Assert.Contains("操作成功", site.Get("AdminPPai.aspx?YX_FS=Del&YX_MID=40000"));
+        Assert.DoesNotContain("B3大号", site.Get("AdminPPai.aspx"));
     }
 
     [Fact]

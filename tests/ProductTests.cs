@@ -110,6 +110,9 @@ public class ProductTests
             "searchtype", type.Success ? type.Groups[1].Value : Regex.Match(select, "value=\"(\\d+)\"").Groups[1].Value), found);
         Assert.Contains("当前页：第2/2页", paged);
         Assert.Contains("<td>P2分页", paged);
+        string all = site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("keyword", "P2分页", "searchtype", "1"), first);
+        string count = Regex.Match(all, "共有\\d+条记录").Value;
+        Assert.Contains(count, site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("__EVENTTARGET", "iPage", "iPage", "2", "keyword", "P2分页", "searchtype", "1"), all));
     }
 
     [Fact]
@@ -150,6 +153,11 @@ public class ProductTests
         site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=3", Form("YX_CH", a + "," + b, "DropDownList4", "2", "Button3", "执行"), all);
         site.Get("Edit_Num.aspx?YX_FS=Del1&YX_MID=" + c, "AddProduct.aspx?YX_FS=Admin&YX_fla=3");
         Assert.DoesNotContain("P4求购", site.Get("AddProduct.aspx?YX_FS=Admin&YX_fla=3"));
+        site.Sql("insert into yx_buyproduct (YX_ProductName, YX_Class, yx_userid, YX_Spic) values ('P4求购丁', 0, 0, '')");
+        string list = site.Get("Edit_Num.aspx?YX_FS=Del1&YX_MID=" + site.Sql("select YX_ID from yx_buyproduct where YX_ProductName='P4求购丁'"));
+        Assert.Contains("当前页：第", list);
+        Assert.DoesNotContain("P4求购", list);
+        Assert.Contains("当前页：第", site.Get("Edit_Num.aspx?YX_FS=Del&YX_MID=" + c));
     }
 
     [Fact]

@@ -537,14 +537,21 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         }
         if (searchkey != "")
         {
-            if (searchtype == "1")
+            switch (searchtype)
             {
-                strSql = strSql + " and yx_id=" + ToId(searchkey);
+                case "2": strSql = strSql + " and yx_id=" + ToId(searchkey); break;
+                case "3": strSql = strSql + " and yx_productname like '%" + searchkey.Replace("'", "''") + "%'"; break;
+                case "4": strSql = strSql + "  and yx_userid=" + Exc_sql.YX_Execint("select yx_userid from YX_UserInfo where yx_user like '%" + searchkey.Replace("'", "''") + "%'") + ""; break;
             }
-            else
-            {
-                strSql = strSql + " and yx_productname like '%" + searchkey.Replace("'", "''") + "%'";
-            }
+        }
+        switch (searchtype)
+        {
+            case "5": strSql = strSql + " and yx_veri=1"; break;
+            case "6": strSql = strSql + " and yx_veri=0"; break;
+            case "7": strSql = strSql + " and yx_sm=1"; break;
+            case "8": strSql = strSql + " and yx_tj=1"; break;
+            case "9": strSql = strSql + " and yx_tprice=1"; break;
+            case "10": strSql = strSql + " and yx_display=1"; break;
         }
 
         int id;
@@ -872,8 +879,8 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         #endregion
 
         ysql.YX_ExecSql(sql);
-        Response.Redirect("AddProduct.aspx?YX_FS=Admin");
         ysql.Close();
+        Response.Redirect("AddProduct.aspx?YX_FS=Admin");
     }
     private void dgsh()
     {
@@ -894,8 +901,8 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
                 sql = "update YX_Product set YX_Veri=0 where YX_ID = (" + YX_dgid + ")";
             }
              ysql.YX_ExecSql(sql);
-            Response.Redirect("AddProduct.aspx?YX_FS=Admin");
             ysql.Close();
+            Response.Redirect("AddProduct.aspx?YX_FS=Admin");
         }
     }
     //购物审核
@@ -918,8 +925,8 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
                 sql = "update yx_buyproduct set YX_Veri=0 where YX_ID = (" + YX_bg + ")";
             }
             ysql.YX_ExecSql(sql);
-            Response.Redirect("AddProduct.aspx?YX_FS=Admin&YX_fla=5");
             ysql.Close();
+            Response.Redirect("AddProduct.aspx?YX_FS=Admin&YX_fla=5");
         }
     }
 
@@ -989,8 +996,8 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         }
         #endregion
         ysql.YX_ExecSql(sql);
-        Response.Redirect("AddProduct.aspx?YX_FS=Admin&YX_fla=3");
         ysql.Close();
+        Response.Redirect("AddProduct.aspx?YX_FS=Admin&YX_fla=3");
 
     }
     private string SafeIdList(string ids)
@@ -1041,6 +1048,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             li.Text = "无品牌";
             li.Value = "0";
             DropDownList2.Items.Add(li);
+            Exc_sql.Close();
             return;
         }
 

@@ -48,7 +48,6 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
             DrabeTra_fc.Show_Msg("请选择分类");
             Response.End();
         }
-        Exsql.Open();
         int panpaitj=0;
         if(RadioButton1.Checked){
             panpaitj=1;
@@ -83,8 +82,15 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         MyComm.Parameters.Add(new SqlParameter("@YX_panpaicontent",SqlDbType.VarChar, 200));
         MyComm.Parameters[4].Value =Request.Form["TextBox2"].ToString();
 
-        MyComm.ExecuteNonQuery();
-        Exsql.Close();
+        Exsql.Open();
+        try
+        {
+            MyComm.ExecuteNonQuery();
+        }
+        finally
+        {
+            Exsql.Close();
+        }
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
@@ -99,15 +105,15 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         try
         {
             Exsql.Open();
-            String YX_SQL = "delete from YX_PinPai where YX_ID=" + Convert.ToInt16(Request["YX_MID"]) + "";
+            String YX_SQL = "delete from YX_PinPai where YX_ID=" + Convert.ToInt32(Request["YX_MID"]) + "";
             SqlCommand MyComm = new SqlCommand(YX_SQL, Exsql.con);
             MyComm.ExecuteNonQuery();
-            Exsql.Close();
         }
         finally
         {
-            DrabeTra_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=admin");
+            Exsql.Close();
         }
+        DrabeTra_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=admin");
     }
     private PagedDataSource datalistbind(DataSet dst)
     {

@@ -22,7 +22,7 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
             {
                 if (DrabeTra_fc.RteNum(Request.QueryString["YX_MID"]))
                 {
-                    id = Convert.ToInt16(Request.QueryString["YX_MID"]);
+                    id = Convert.ToInt32(Request.QueryString["YX_MID"]);
                     Pro.Open();
                     Pro.SelectPro(id);
                     Edit_Num.Text = Pro.YXKcNum.ToString();
@@ -46,7 +46,7 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
                 SqlCommand sc = new SqlCommand(str);
                 DataSet ds = new DataSet();
                 sda.Fill(ds, "tbl");
-                string picname = ds.Tables[0].Rows[0][0].ToString();
+                string picname = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";
                 string path = Server.MapPath("..\\..\\") + picname;
 
                 if (File.Exists(path))
@@ -75,7 +75,7 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
                 SqlCommand sc = new SqlCommand(str);
                 DataSet ds = new DataSet();
                 sda.Fill(ds, "tbl");
-                string picname = ds.Tables[0].Rows[0][0].ToString();
+                string picname = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";
                 string path = Server.MapPath("..\\..\\") + picname;
 
                 if (File.Exists(path))
@@ -89,20 +89,26 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
 
                 Pro.Close();
 
-                Response.Redirect(Request.UrlReferrer.ToString());
+                Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "AddProduct.aspx?YX_FS=Admin&YX_fla=3");
             }
 
         }
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
-        int YX_ID = Convert.ToInt16(Edit_Num.Text);
-        int YX_KCNUM = Convert.ToInt16(Request.QueryString["YX_MID"]);
+        int YX_ID = Convert.ToInt32(Edit_Num.Text);
+        int YX_KCNUM = Convert.ToInt32(Request.QueryString["YX_MID"]);
         string sqlstr = "update YX_Product set YX_KcNum=" + YX_ID + " where YX_ID=" + YX_KCNUM;
         YX_sql ys = new YX_sql();
         ys.Open();
-        ys.YX_ExecSql(sqlstr);
-        Response.Write("<script>alert('操作成功！');location.href='AddProduct.aspx?YX_FS=Admin';</script>");
-        ys.Close();
+        try
+        {
+            ys.YX_ExecSql(sqlstr);
+            Response.Write("<script>alert('操作成功！');location.href='AddProduct.aspx?YX_FS=Admin';</script>");
+        }
+        finally
+        {
+            ys.Close();
+        }
     }
 }

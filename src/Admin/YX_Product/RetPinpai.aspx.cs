@@ -19,14 +19,15 @@ public partial class Admin_YX_Product_RetPinpai : System.Web.UI.Page
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        Exsql.Open();
         if (Request["state"] != null)
         {
             string dr = Request["state"].ToString();
             
             SqlDataAdapter objDataAdapter = new SqlDataAdapter("select * from YX_PinPai where YX_ClassID=" + Convert.ToInt16(dr), Exsql.con);
             DataSet objDataSet = new DataSet("PinPai");
+            Exsql.Open();
             objDataAdapter.Fill(objDataSet);
+            Exsql.Close();
             XmlTextWriter writer = new XmlTextWriter(Response.OutputStream, Response.ContentEncoding);
             writer.Formatting = Formatting.Indented;
             writer.Indentation = 4;

@@ -21,7 +21,7 @@ public partial class Admin_YX_Product_YX_EditPinPai : System.Web.UI.Page
         {
             Exsql.Open();
             string sqlstrn = "";
-            sqlstrn = "Select * from YX_PinPai where YX_ID=" + Convert.ToInt16(Request["YX_MID"]) + "";
+            sqlstrn = "Select * from YX_PinPai where YX_ID=" + Convert.ToInt32(Request["YX_MID"]) + "";
             SqlCommand cmd = new SqlCommand(sqlstrn, Exsql.con);
             SqlDataReader Rs = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             try
@@ -57,7 +57,6 @@ public partial class Admin_YX_Product_YX_EditPinPai : System.Web.UI.Page
     protected void Button3_Click1(object sender, EventArgs e)
     {
         string PhotoPath = "";
-        Exsql.Open();
         int jr = 0;
         if (RadioButton1.Checked)
         {
@@ -81,14 +80,21 @@ public partial class Admin_YX_Product_YX_EditPinPai : System.Web.UI.Page
         {
             PhotoPath = imgUrl.Text.ToString();
         }
-        string sqlstr = "update YX_PinPai set YX_PinPaiName='" + DrabeTra_fc.newstr(TextBox1.Text) + "',YX_ClassID=@ClassID,YX_pinpaipic=@PinPaiPic,YX_panpaitj=" + jr + ",YX_panpaicontent=@PanPaiContent where YX_ID=" + Convert.ToInt16(HiddenField1.Value) + "";
+        string sqlstr = "update YX_PinPai set YX_PinPaiName='" + DrabeTra_fc.newstr(TextBox1.Text) + "',YX_ClassID=@ClassID,YX_pinpaipic=@PinPaiPic,YX_panpaitj=" + jr + ",YX_panpaicontent=@PanPaiContent where YX_ID=" + Convert.ToInt32(HiddenField1.Value) + "";
         SqlCommand cmd = new SqlCommand(sqlstr, Exsql.con);
         cmd.Parameters.AddWithValue("@ClassID", Request.Form["classroot"].ToString());
         cmd.Parameters.AddWithValue("@PinPaiPic", PhotoPath ?? "");
         cmd.Parameters.AddWithValue("@PanPaiContent", TextBox2.Text.ToString());
-        cmd.ExecuteNonQuery();
+        Exsql.Open();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            Exsql.Close();
+        }
         DrabeTra_fc.Show_Msg("操作成功！", "AdminPPai.aspx?YX_FS=admin");
-        Exsql.Close();
         Response.End();
     }
 }

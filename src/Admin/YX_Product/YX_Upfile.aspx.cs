@@ -45,14 +45,7 @@ public partial class Admin_YX_Product_YX_Upfile : System.Web.UI.Page
     public string sjname()  //产生文件随机名
     {
         string strstr = null;
-        // Unpadded date and time parts joined with milliseconds, e.g. 2024-3-7 9:05 and 12 ms give
-        // "2024379512". Names can repeat, and a repeat overwrites the earlier file.
-        strstr = DateTime.Now.Year.ToString()
-         + DateTime.Now.Month.ToString()
-         + DateTime.Now.Day.ToString()
-         + DateTime.Now.TimeOfDay.Hours.ToString()
-         + DateTime.Now.TimeOfDay.Minutes.ToString()
-         + DateTime.Now.TimeOfDay.Milliseconds.ToString();
+        strstr = DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
         return strstr;
     }
 }

@@ -49,14 +49,7 @@ public partial class Admin_YX_Product_YX_UpFile2 : System.Web.UI.Page
     public string sjname()  //产生文件随机名
     {
         string strstr = null;
-        // Parts are joined without padding or separators, so 2024-1-15 10:05 and 43 ms gives
-        // "2024115105" + "43"; different times can produce the same name.
-        strstr = DateTime.Now.Year.ToString()
-         + DateTime.Now.Month.ToString()
-         + DateTime.Now.Day.ToString()
-         + DateTime.Now.TimeOfDay.Hours.ToString()
-         + DateTime.Now.TimeOfDay.Minutes.ToString()
-         + DateTime.Now.TimeOfDay.Milliseconds.ToString();
+        strstr = DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
         return strstr;
     }
 }

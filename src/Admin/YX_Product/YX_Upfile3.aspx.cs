@@ -45,9 +45,7 @@ public partial class Admin_YX_Product_YX_UpFile3 : System.Web.UI.Page
     public string sjname()
     {
         string sjname = null;
-        sjname = DateTime.Now.Year.ToString() +
-        DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() +
-        DateTime.Now.TimeOfDay.Hours.ToString() + DateTime.Now.TimeOfDay.Minutes.ToString() + DateTime.Now.TimeOfDay.Milliseconds.ToString();
+        sjname = DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
         return sjname;
     }
 
