@@ -18,9 +18,12 @@ public class CategoryTests
         var tree = site.Tree();
         Assert.Equal(tree.IndexOf("C1手机") + 1, tree.IndexOf("C1智能手机"));
         Assert.True(tree.IndexOf("C1家电") > tree.IndexOf("C1智能手机"));
-        var found = site.Get("add.aspx?keyword=1&searchtype=1&yx_id=" + phone);
+        var found = site.Get("add.aspx?keyword=" + phone + "&searchtype=1");
         Assert.Contains("C1手机(1)", found);
         Assert.DoesNotContain("C1家电", found);
+        var byName = site.Get("add.aspx?keyword=C1智能&searchtype=2");
+        Assert.Contains("C1智能手机", byName);
+        Assert.DoesNotContain("C1家电", byName);
     }
 
     [Fact]
@@ -148,6 +151,7 @@ public class CategoryActionTests
         int id = site.AddCategory("C8旧名");
         string url = "YX_EditClass.aspx?YX_MID=" + id;
         Assert.Contains("C8旧名", site.Get(url, "add.aspx"));
+        Assert.Contains("C8旧名", site.Get(url));
         site.Post(url, Form("ClassName", "C8新名", "Keys_Words", "关键字", "content1", "说明文字", "Button1", "修改"), site.Get(url, "add.aspx"), "add.aspx");
         Assert.Contains("C8新名", site.Tree());
         Assert.Equal("关键字|说明文字", site.Sql("select YX_KeysWord, YX_ClassTxt from YX_ProductClass where YX_ID=" + id));

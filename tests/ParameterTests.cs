@@ -75,6 +75,14 @@ public class ParameterTests
         Assert.Contains("<option value=\"" + category + "\">R5手机</option>", page);
         site.Post("YX_prosx.aspx?YX_FS=JXAdd&yx_mid=" + child, Form("DropDownList1", category.ToString(), "Button2", "继承"), page);
         Assert.Contains("R5颜色", site.Get("YX_prosx.aspx?YX_MID=" + child));
+        for (int i = 0; i < 20; i++)
+            site.Sql("insert into YX_prosx (YX_name, YX_parentid, YX_classid) values ('R5参数" + i + "', 0, " + category + ")");
+        string list = site.Get("YX_prosx.aspx?YX_MID=" + child);
+        Assert.Contains("共有21条记录", site.Post("YX_prosx.aspx?YX_MID=" + child, Form("__EVENTTARGET", "iPage", "iPage", "2"), list));
+        string top = site.Get("YX_prosx.aspx?YX_FS=JXAdd&yx_mid=" + category);
+        string answer = site.Post("YX_prosx.aspx?YX_FS=JXAdd&yx_mid=" + category, Form("Button2", "继承"), top);
+        Assert.Contains("操作失败", answer);
+        Assert.DoesNotContain("操作成功", answer);
     }
 
     [Fact]

@@ -12,10 +12,9 @@ using System.Data.SqlClient;
 public partial class Admin_YX_Product_YX_EditClaas : System.Web.UI.Page
 {
     /// <summary>
-    /// Read when the page object is built, so a request with no referrer fails before Page_Load
-    /// runs.
+    /// Read when the page object is built; a request with no referrer gets the category tree.
     /// </summary>
-    private string url = HttpContext.Current.Request.UrlReferrer.ToString();
+    private string url = HttpContext.Current.Request.UrlReferrer != null ? HttpContext.Current.Request.UrlReferrer.ToString() : "add.aspx";
     int YX_ParentID;
     public void Page_Load(object sender, EventArgs e)
     {
@@ -32,7 +31,10 @@ public partial class Admin_YX_Product_YX_EditClaas : System.Web.UI.Page
             this.Page.Title = Application["http"].ToString();
             SolsaLio_DB Ct = new SolsaLio_DB();
             DataSet dst = Ct.Db_ds("select * from YX_ProductClass where YX_ID=" + Convert.ToInt16(mid), "temclass");
-            // Assumes the id matches a row; an empty table makes Rows[0] throw.
+            if (dst.Tables["temclass"].Rows.Count == 0)
+            {
+                Server.Transfer("../../erro.html", false);
+            }
             YX_ParentID = Convert.ToInt16(dst.Tables["temclass"].Rows[0]["YX_ParentID"]);
             ClassName.Text = dst.Tables["temclass"].Rows[0]["YX_ClassName"].ToString();
 
@@ -48,7 +50,6 @@ public partial class Admin_YX_Product_YX_EditClaas : System.Web.UI.Page
 
         SolsaLio_DB Ct = new SolsaLio_DB();
         DrabeTra.YX_sql YXsql = new DrabeTra.YX_sql();
-        YXsql.Open();
         // The id goes into the SQL text as Int16, while the text fields go in as parameters capped
         // at 50, 200 and 200 characters.
         string Up = "update YX_ProductClass set YX_ClassName=@YX_ClassName,YX_KeysWord=@YX_KeysWord,YX_ClassTxt=@YX_ClassTxt where YX_ID=" + Convert.ToInt16(mid);
@@ -59,8 +60,15 @@ public partial class Admin_YX_Product_YX_EditClaas : System.Web.UI.Page
         sqlup.Parameters[0].Value = ClassName.Text;
         sqlup.Parameters[1].Value = Keys_Words.Text;
         sqlup.Parameters[2].Value = content1.Value;
-        sqlup.ExecuteNonQuery();
-        YXsql.Close();
+        YXsql.Open();
+        try
+        {
+            sqlup.ExecuteNonQuery();
+        }
+        finally
+        {
+            YXsql.Close();
+        }
         Response.Write("<script>alert('操作成功！');location.href='add.aspx'</script>");
 
     }

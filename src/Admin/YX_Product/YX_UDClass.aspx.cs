@@ -24,8 +24,8 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
             // ID above 32767 throws instead of running the query.
             string SqlStr = "select * from YX_ProductClass where YX_ID="+Convert.ToInt16(ChID);
             // The referrer is escaped so it can sit inside the JavaScript string literal used for
-            // the redirect after each move. A request with no referrer fails here.
-            string Url = HttpUtility.JavaScriptStringEncode(Request.UrlReferrer.ToString());
+            // the redirect after each move. A request with no referrer goes back to the tree.
+            string Url = HttpUtility.JavaScriptStringEncode(Request.UrlReferrer != null ? Request.UrlReferrer.ToString() : "add.aspx");
             //使用的变量
             int PrevID=0;     //上位类ID
             int NextID=0;     //下位类ID
@@ -327,6 +327,11 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
                  }
              }
         }
+    }
+
+    protected void Page_Unload(object sender, EventArgs e)
+    {
+        Exsql.Close();
     }
 
     private YX_sql Exsql = new YX_sql();

@@ -109,11 +109,11 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         dr.Close();
 
 
-        // YX_ParentPath is a comma list of ancestor ids, and the 0 entries are skipped. Each
-        // category found becomes one entry in the inheritance dropdown.
+        // YX_ParentPath is a comma list of ancestor ids, and the 0 and empty entries are skipped.
+        // Each category found becomes one entry in the inheritance dropdown.
         foreach (string i in path.Split(','))
         {
-            if (i.Trim() != "0")
+            if (i.Trim() != "0" && i.Trim() != "")
             {
                 sql = "select YX_ClassName,YX_ID from YX_ProductClass where YX_ID=" + Convert.ToInt32(i) + "";
 
@@ -186,13 +186,12 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
             strSql = "delete from YX_prosx where YX_ID=" + id + "";
             SqlCommand cmd = new SqlCommand(strSql, Exsql.con);
             cmd.ExecuteNonQuery();
-            Exsql.Close();
         }
         finally
         {
-            // The confirmation is shown even when a delete throws, because it sits in finally.
-            DrabeTra_fc.Show_Msg("操作成功！", "YX_prosx.aspx?YX_FS=admin&YX_MID=" + mid + "");
+            Exsql.Close();
         }
+        DrabeTra_fc.Show_Msg("操作成功！", "YX_prosx.aspx?YX_FS=admin&YX_MID=" + mid + "");
     }
 
 
@@ -259,13 +258,22 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         int parentid = Convert.ToInt32(Request["yx_parentid"]);
         int mid = Convert.ToInt32(Request["YX_MID"]);
         string sql;
+        SqlCommand cmd = new SqlCommand("select yx_paientcsid from YX_ProductClass where yx_id=@yx_id", Exsql.con);
+        cmd.Parameters.AddWithValue("@yx_id", mid);
+        Exsql.Open();
+        string idlist = Convert.ToString(cmd.ExecuteScalar());
+        Exsql.Close();
+        if (idlist == "")
+        {
+            idlist = mid.ToString();
+        }
         if (parentid == 0)
         {
-            sql = "select * from YX_prosx where yx_parentid=0 and yx_classid='" + mid + "'";
+            sql = "select * from YX_prosx where yx_parentid=0 and yx_classid='" + idlist + "'";
         }
         else
         {
-            sql = "select * from YX_prosx where yx_parentid='" + parentid + "' and yx_classid='" + mid + "'";
+            sql = "select * from YX_prosx where yx_parentid='" + parentid + "' and yx_classid='" + idlist + "'";
         }
         SolsaLio_DB dbs = new SolsaLio_DB();
         DataSet dst = dbs.Db_ds(sql, "loginfo");
@@ -424,11 +432,11 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
     }
     protected void Button2_Click(object sender, EventArgs e)
     {
-        // This is the category chosen in the dropdown that chax filled. Its id is stored as this
-        // category's inheritance source.
-        int cid=Convert.ToInt32(Request["DropDownList1"].ToString());
         try
         {
+            // This is the category chosen in the dropdown that chax filled. Its id is stored as this
+            // category's inheritance source.
+            int cid=Convert.ToInt32(Request["DropDownList1"].ToString());
            int classId;
            int.TryParse(Request["YX_MID"].ToString(), out classId);
            string strSql = "update YX_ProductClass set YX_paientcsid=" + cid + " where YX_ID='" + classId + "'";
@@ -436,8 +444,8 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         }
         catch
         {
-            // The success message below is also reached after a failure.
             DrabeTra_fc.Show_Msg("操作失败！", "YX_prosx.aspx?YX_FS=JXAdd&YX_MID=" + Convert.ToInt32(Request.Form["HiddenField2"]) + "");
+            return;
         }
         DrabeTra_fc.Show_Msg("操作成功！", "YX_prosx.aspx?YX_FS=JXAdd&YX_MID=" + Convert.ToInt32(Request.Form["HiddenField2"]) + "");
     }

@@ -7,9 +7,9 @@
 <body>
     <a href="add.aspx">分类列表</a> | <a href="add.aspx?action=add">添加分类</a>
     <form method="get" action="add.aspx">
-        <input type="hidden" name="keyword" value="1" />
-        <input type="hidden" name="searchtype" value="1" />
-        分类ID：<input type="text" name="yx_id" /> <input type="submit" value="搜索" />
+        <input type="text" name="keyword" />
+        <select name="searchtype"><option value="1">按ID</option><option value="2">按名称</option></select>
+        <input type="submit" value="搜索" />
     </form>
     <form id="form1" runat="server">
         <asp:Panel ID="Panel1" runat="server">

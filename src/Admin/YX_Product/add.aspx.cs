@@ -62,10 +62,9 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 default:
                     Panel1.Visible = false;
                     Panel3.Visible = false;
-                    // For a search, the numeric yx_id query value is what is used as the keyword.
                     if (Request["keyword"] != null)
                     {
-                        keyword = id.ToString();
+                        keyword = Request["keyword"].ToString();
                     }
                     if (Request["searchtype"] != null)
                     {
@@ -107,16 +106,20 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         {
             if (searchtype == "1")
             {
-                mysqlstr = mysqlstr + " where yx_id=" + keyword;
+                mysqlstr = mysqlstr + " where yx_id=@yx_id";
             }
             else if (searchtype == "2")
             {
-                mysqlstr = mysqlstr + " where yx_classname like '%" + keyword + "%'";
+                mysqlstr = mysqlstr + " where yx_classname like @keyword";
             }
         }
         // Sorting by root group and then yx_OrderID lists each subtree directly under its parent.
         mysqlstr = mysqlstr + " order by YX_RootID,YX_OrderID";
         SqlCommand cmd = new SqlCommand(mysqlstr, mysql.con); 	//定义SqiCommand对象实例cmd
+        int yx_id;
+        int.TryParse(keyword, out yx_id);
+        cmd.Parameters.AddWithValue("@yx_id", yx_id);
+        cmd.Parameters.AddWithValue("@keyword", "%" + keyword + "%");
         SqlDataAdapter adapter = new SqlDataAdapter();		    //定义SqlDataAdapter对象实例adapter
         adapter.SelectCommand = cmd;							//通过Command对象填充
         DataSet myds = new DataSet();
@@ -338,7 +341,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             SqlDataReader myss = mysql.Re_dr("select * From yx_productClass where yx_id=" + iselectclassid + "");
             if (!myss.Read())
             {
-
+                myss.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("所属栏目已经被删除!");
             }
             else
@@ -517,6 +520,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 SqlDataReader yifu = mysql.Re_dr("select yx_id From yx_productclass where (yx_ParentPath='" + sparentpath + "," + slectID + "' or yx_ParentPath like '" + sparentpath + "," + slectID + ",%') and yx_id=" + iselectclassid + "");
                 if (yifu.Read())
                 {
+                    yifu.Close();
                     DrabeTra.DrabeTra_fc.Show_Msg("您不能指定该栏目的下属栏目作为所属栏目");
                 }
 
@@ -663,7 +667,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                         if (Convert.ToInt32(dr[0]) > maxorderid)
                             maxorderid = Convert.ToInt32(dr[0]);
                     }
-
+                    dr.Close();
                 }
                 else
                 {
@@ -804,10 +808,13 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             dr = mysql.Re_dr(strsql);
             if (dr.Read())
             {
-                uporder(Convert.ToInt32(dr[0]));
+                int inextid = Convert.ToInt32(dr[0]);
+                dr.Close();
+                uporder(inextid);
             }
             else
             {
+                dr.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("你已经在最下级!", "add.aspx");
                 Response.End();
             }
@@ -845,11 +852,13 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             // move up.
             if (urootclassid == iminrootid && iparentclass == 0)
             {
+                dr.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("你已经在最顶级");
                 Response.End();
             }
             if (Convert.ToInt32(dr["yx_PrevID"]) == 0 && iparentclass != 0)
             {
+                dr.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("你已经在最顶级!");
                 Response.End();
             }
@@ -991,6 +1000,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             // A node with children stops the request here, before the procedure runs.
             if (Convert.ToInt32(chlidre[0]) > 0)
             {
+                chlidre.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("你所删栏目下还有子栏目，请先删除子栏目!", "add.aspx");
                 Response.End();
             }
@@ -1049,6 +1059,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
 
             str.Append("<option value=" + datareader[0] + ">" + datareader[1] + "</option>");
         }
+        datareader.Close();
         str.Append("</select>");
         return str.ToString();
     }
