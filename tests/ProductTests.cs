@@ -112,6 +112,7 @@ public class ProductTests
         Assert.Contains("<td>P2分页", paged);
         string all = site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("keyword", "P2分页", "searchtype", "1"), first);
         string count = Regex.Match(all, "共有\\d+条记录").Value;
+        Assert.NotEqual("", count);
         Assert.Contains(count, site.Post("AddProduct.aspx?YX_FS=Admin&YX_fla=0&classroot=&pinpai=", Form("__EVENTTARGET", "iPage", "iPage", "2", "keyword", "P2分页", "searchtype", "1"), all));
     }
 
