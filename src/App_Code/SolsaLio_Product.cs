@@ -87,7 +87,7 @@ namespace DrabeTra
             cmd.ExecuteNonQuery();
         }
 
-        public void Add_Praduct()
+        public void Add_Product()
         {
             Exsql.Open();
             SqlCommand cmd = new SqlCommand("insert into YX_Product (YX_ProductName,YX_BMa,YX_KeysWords,YX_Spic,YX_Bpic,YX_ProCon,YX_ProDw,YX_ProDZ,YX_PinPai,zdname1,zdname2,zdname3,zdname4,zdname5,zdname6,zdname7,zdname8,zdname9,zdname10,zdvalue1,zdvalue2,zdvalue3,zdvalue4,zdvalue5,zdvalue6,zdvalue7,zdvalue8,zdvalue9,zdvalue10,YX_Class,YX_TPrice,YX_Tj,YX_Sm,YX_Display,YX_ProWeight,YX_YnDs,YX_YnNum,YX_StarNum,YX_KcNum,YX_JF,YX_Veri,YX_ProPrice) values (@YX_ProductName,@YX_BMa,@YX_KeysWords,@YX_Spic,@YX_Bpic,@YX_ProCon,@YX_ProDw,@YX_ProDZ,@YX_PinPai,@zdname1,@zdname2,@zdname3,@zdname4,@zdname5,@zdname6,@zdname7,@zdname8,@zdname9,@zdname10,@zdvalue1,@zdvalue2,@zdvalue3,@zdvalue4,@zdvalue5,@zdvalue6,@zdvalue7,@zdvalue8,@zdvalue9,@zdvalue10,@YX_Class,@YX_TPrice,@YX_Tj,@YX_Sm,@YX_Display,@YX_ProWeight,@YX_YnDs,@YX_YnNum,@YX_StarNum,@YX_KcNum,@YX_JF,@YX_Veri,@YX_ProPrice)", Exsql.con);

@@ -13,7 +13,7 @@ namespace DrabeTra
         public SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
         private SqlDataReader lastReader;
 
-        public struct YX_ProceducreParameter
+        public struct YX_ProcedureParameter
         {
             public string L_strPName;
             public SqlDbType L_dbtPType;
@@ -106,14 +106,14 @@ namespace DrabeTra
         }
 
         //执行存储过程，返回存储过程的返回值
-        public int YX_PROCEDURE_NonQuery(string name, YX_ProceducreParameter[] pars)
+        public int YX_PROCEDURE_NonQuery(string name, YX_ProcedureParameter[] pars)
         {
             bool opened = Ready();
             try
             {
                 SqlCommand cmd = new SqlCommand(name, con);
                 cmd.CommandType = CommandType.StoredProcedure;
-                foreach (YX_ProceducreParameter p in pars)
+                foreach (YX_ProcedureParameter p in pars)
                 {
                     SqlParameter sp = new SqlParameter(p.L_strPName, p.L_dbtPType, p.L_iPSize);
                     sp.Value = p.L_obPValue;

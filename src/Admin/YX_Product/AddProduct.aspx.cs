@@ -299,7 +299,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             p.YXJF = Convert.ToInt16(JF.Text);//积分
             p.YXPinPai = Request["DropDownList2"];//品牌
             p.YXVeri = RetSH();
-            p.Add_Praduct();
+            p.Add_Product();
             p.Close();
             DrabeTra_fc.Show_Msg("添加商品成功！", "AddProduct.aspx");
         }
@@ -405,18 +405,18 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
 
             strSql = strSql + wheresearch + " order by yx_addtime desc";
             SolsaLio_DB product_db = new SolsaLio_DB();
-            DataSet ds_product = product_db.Db_ds(strSql, "YX_Prodect");
+            DataSet ds_product = product_db.Db_ds(strSql, "YX_Product");
 
 
 
             if (flag == 3 || flag == 4 || flag == 5)
             {
-                dg2.DataSource = datalistbind(ds_product.Tables["YX_Prodect"], searchkey, searchtype);
+                dg2.DataSource = datalistbind(ds_product.Tables["YX_Product"], searchkey, searchtype);
                 dg2.DataBind();
             }
             else
             {
-                dg1.DataSource = datalistbind(ds_product.Tables["YX_Prodect"], searchkey, searchtype);
+                dg1.DataSource = datalistbind(ds_product.Tables["YX_Product"], searchkey, searchtype);
                 dg1.DataBind();
             }
 

@@ -242,9 +242,9 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         Exsql.Open();
         string Name="";
         string YX_SQL="Select YX_ClassName from YX_ProductClass where YX_ID="+ClassID;
-        SqlCommand yseemo=new SqlCommand(YX_SQL, Exsql.con);
+        SqlCommand cmd=new SqlCommand(YX_SQL, Exsql.con);
         // CloseConnection closes the shared connection together with the reader.
-        SqlDataReader ss=yseemo.ExecuteReader(CommandBehavior.CloseConnection);
+        SqlDataReader ss=cmd.ExecuteReader(CommandBehavior.CloseConnection);
         if(ss.Read())
            Name=ss[0].ToString();
         ss.Close();

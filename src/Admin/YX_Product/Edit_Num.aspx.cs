@@ -96,9 +96,9 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
     }
     protected void Button3_Click(object sender, EventArgs e)
     {
-        int YX_ID = Convert.ToInt32(Edit_Num.Text);
-        int YX_KCNUM = Convert.ToInt32(Request.QueryString["YX_MID"]);
-        string sqlstr = "update YX_Product set YX_KcNum=" + YX_ID + " where YX_ID=" + YX_KCNUM;
+        int YX_KCNUM = Convert.ToInt32(Edit_Num.Text);
+        int YX_ID = Convert.ToInt32(Request.QueryString["YX_MID"]);
+        string sqlstr = "update YX_Product set YX_KcNum=" + YX_KCNUM + " where YX_ID=" + YX_ID;
         YX_sql ys = new YX_sql();
         ys.Open();
         try

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="YX_EditClass.aspx.cs" Inherits="Admin_YX_Product_YX_EditClaas" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="YX_EditClass.aspx.cs" Inherits="Admin_YX_Product_YX_EditClass" %>
 <html>
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using DrabeTra;
 using System.Data.SqlClient;
 
-public partial class Admin_YX_Product_YX_EditClaas : System.Web.UI.Page
+public partial class Admin_YX_Product_YX_EditClass : System.Web.UI.Page
 {
     /// <summary>
     /// Read when the page object is built; a request with no referrer gets the category tree.

@@ -14,9 +14,9 @@ public partial class Admin_YX_Product_YX_Edit_Pro : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            int str = Convert.ToInt32(Request["YX_MID"]);
+            int id = Convert.ToInt32(Request["YX_MID"]);
             SolsaLio_Product Chpro = new SolsaLio_Product();
-            Chpro.SelectPro(str);
+            Chpro.SelectPro(id);
             try
             {
                 if (Chpro.YXTj == 1)
@@ -52,7 +52,7 @@ public partial class Admin_YX_Product_YX_Edit_Pro : System.Web.UI.Page
         int sptj = 0;
         int Sm = 0;
         int dplny = 0;
-        int recordcount = Convert.ToInt32(Request["yx_mid"]);
+        int id = Convert.ToInt32(Request["yx_mid"]);
 
         if (CH16.Checked)
         {
@@ -86,7 +86,7 @@ public partial class Admin_YX_Product_YX_Edit_Pro : System.Web.UI.Page
         {
             dplny = 0;
         }
-        string strrec = "update yx_product set YX_Tj=" + tj + ",YX_sptj=" + sptj + ",yx_sm=" + Sm + ",yx_display=" + dplny + " where yx_id=" + recordcount + "";
+        string strrec = "update yx_product set YX_Tj=" + tj + ",YX_sptj=" + sptj + ",yx_sm=" + Sm + ",yx_display=" + dplny + " where yx_id=" + id + "";
         Exc_sql.Executesql(strrec);
         Response.Write("<script>alert('操作成功！');location.href='AddProduct.aspx?YX_FS=Admin';</script>");
     }

@@ -626,21 +626,18 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 moveclass = mysql.Re_dr("select * From yx_productclass where yx_id=" + iselectclassid + "");
                 int ich = 0;
                 int ipid = 0;
-                int itmpdep = 0;
-                int itmpid = 0;
                 int inewrootid = 0;
+                int itmpid = 0;
+                int itmpdep = 0;
                 string spath = "";
                 if (moveclass.Read())
                 {
                     ich = Convert.ToInt32(moveclass["yx_child"]);
                     ipid = Convert.ToInt32(moveclass["yx_id"]);
-                    // These fields land in oddly named locals: itmpdep holds the target's
-                    // yx_rootid and inewrootid holds its yx_depath. The updates below depend on
-                    // that mapping.
                     itmpid = Convert.ToInt32(moveclass["yx_orderid"]);
-                    itmpdep = Convert.ToInt32(moveclass["yx_rootid"]);
+                    inewrootid = Convert.ToInt32(moveclass["yx_rootid"]);
                     spath = moveclass["yx_parentpath"].ToString();
-                    inewrootid = Convert.ToInt32(moveclass["yx_depath"]);
+                    itmpdep = Convert.ToInt32(moveclass["yx_depath"]);
 
                 }
                 moveclass.Close();
@@ -677,9 +674,9 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 // This opens a gap after the insertion point that is large enough for the moved
                 // node plus its iothe descendants. For example, with maxorderid 9 and iothe 2,
                 // rows above 9 shift by 3, which leaves 10 to 12 free.
-                mysql.YX_ExecSql("update yx_productclass set yx_OrderID=yx_OrderID+" + iothe + "+1 where yx_rootid=" + itmpdep + " and yx_OrderID>" + maxorderid + "");
+                mysql.YX_ExecSql("update yx_productclass set yx_OrderID=yx_OrderID+" + iothe + "+1 where yx_rootid=" + inewrootid + " and yx_OrderID>" + maxorderid + "");
 
-                mysql.YX_ExecSql("update yx_productclass set yx_depath=" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+1,yx_rootid=" + itmpdep + ",yx_ParentID=" + iselectclassid + ",yx_ParentPath='" + spath + "," + ipid + "',yx_PrevID=" + iprevid + ",yx_NextID=0 where yx_id=" + slectID + "");
+                mysql.YX_ExecSql("update yx_productclass set yx_depath=" + itmpdep + "+1,yx_OrderID=" + maxorderid + "+1,yx_rootid=" + inewrootid + ",yx_ParentID=" + iselectclassid + ",yx_ParentPath='" + spath + "," + ipid + "',yx_PrevID=" + iprevid + ",yx_NextID=0 where yx_id=" + slectID + "");
                 string strsql;
                 strsql = "select * From yx_productclass where yx_ParentPath='" + tmpnewparentpath + slectID + "' or yx_ParentPath like '" + tmpnewparentpath + slectID + ",%' order by yx_OrderID";
                 SqlDataAdapter adapternext = new SqlDataAdapter(strsql, mysql.con); 	//定义SqlDataAdapter对象实例adapter
@@ -697,7 +694,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     // right after the moved node at maxorderid+1. For example, with maxorderid 9
                     // and two descendants, they get 11 and 12. Their depth is rebased from the old
                     // depth to the target's depth plus one.
-                    mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath-" + ioldDepath + "+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + str + "' where yx_ID=" + drnext["yx_id"] + "");
+                    mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath-" + ioldDepath + "+" + itmpdep + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + inewrootid + ",yx_ParentPath='" + str + "' where yx_ID=" + drnext["yx_id"] + "");
                 }
                 mysql.YX_ExecSql("update yx_productclass set yx_child=yx_child+1 where yx_id=" + iselectclassid + "");
                 mysql.YX_ExecSql("update yx_productclass set yx_child=yx_child-1 where yx_id=" + imoveid + "");
@@ -711,9 +708,9 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 moveclass = mysql.Re_dr("select * From yx_productclass where yx_id=" + iselectclassid + "");
                 int ich = 0;
                 int ipid = 0;
-                int itmpdep = 0;
-                int itmpid = 0;
                 int inewrootid = 0;
+                int itmpid = 0;
+                int itmpdep = 0;
                 string spath = "";
                 if (moveclass.Read())
                 {
@@ -722,8 +719,8 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     ipid = Convert.ToInt32(moveclass["yx_id"]);
                     spath = moveclass["yx_parentpath"].ToString();
                     itmpid = Convert.ToInt32(moveclass["yx_orderid"]);
-                    itmpdep = Convert.ToInt32(moveclass["yx_rootid"]);
-                    inewrootid = Convert.ToInt32(moveclass["yx_depath"]);
+                    inewrootid = Convert.ToInt32(moveclass["yx_rootid"]);
+                    itmpdep = Convert.ToInt32(moveclass["yx_depath"]);
                     int iparent = Convert.ToInt32(moveclass["YX_ParentID"]);
 
                 }
@@ -751,7 +748,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     iprevid = 0;
                     maxorderid = itmpid;
                 }
-                mysql.YX_ExecSql("update yx_productclass set yx_OrderID=yx_OrderID+" + iothe + "+1 where yx_rootid=" + itmpdep + " and yx_OrderID>" + maxorderid + "");
+                mysql.YX_ExecSql("update yx_productclass set yx_OrderID=yx_OrderID+" + iothe + "+1 where yx_rootid=" + inewrootid + " and yx_OrderID>" + maxorderid + "");
 
                 mysql.YX_ExecSql("update yx_productclass set yx_PrevID=" + iprevid + ",yx_NextID=0 where yx_ID=" + slectID + "");
                 string strsql;
@@ -771,13 +768,13 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     if (Convert.ToInt32(drnext["yx_parentid"]) == 0)
                     {
                         tmpnewparentpath = spath + "," + ipid;
-                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + tmpnewparentpath + "',yx_parentid=" + iselectclassid + " where yx_ID=" + drnext["yx_id"] + "");
+                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + itmpdep + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + inewrootid + ",yx_ParentPath='" + tmpnewparentpath + "',yx_parentid=" + iselectclassid + " where yx_ID=" + drnext["yx_id"] + "");
                     }
                     else
                     {
                         string str;
                         str = spath + "," + ipid + "," + drnext["yx_parentpath"].ToString().Substring(2);
-                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + inewrootid + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + itmpdep + ",yx_ParentPath='" + str + "' where yx_id=" + drnext["yx_ID"] + "");
+                        mysql.YX_ExecSql("update yx_productclass set yx_depath=yx_depath+" + itmpdep + "+1,yx_OrderID=" + maxorderid + "+" + i + ",yx_rootid=" + inewrootid + ",yx_ParentPath='" + str + "' where yx_id=" + drnext["yx_ID"] + "");
                     }
                 }
                 mysql.YX_ExecSql("update yx_productclass set yx_child=yx_child+1 where yx_ID=" + iselectclassid + "");
@@ -834,7 +831,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         int iparentclass = 0;
         int urootclassid = 0;
         int miparentid = 0;				//需要修改的栏目的上一个栏目的父栏目yx_id
-        string strupclassname = "", sparentpath, sunparentpath;
+        string sparentpath = "", sunparentpath;
         int iunparentclass, iunclasschild, iunparentclassorderid, iunclassorderid;
         int iunchildclass;
         int iunclassid, iunrootclassid;
@@ -867,7 +864,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
             iclasschild = Convert.ToInt32(dr["yx_child"]);
             int tmporder = Convert.ToInt32(dr["yx_orderid"]);
             urootclassid = Convert.ToInt32(dr["yx_rootid"]);
-            strupclassname = Convert.ToString(dr["yx_parentpath"]);
+            sparentpath = Convert.ToString(dr["yx_parentpath"]);
         }
         dr.Close();
         iunparentclass = 0; iunclasschild = 0; iunparentclassorderid = 0; iunclassorderid = 0; iunclassid = 0; sunparentpath = ""; iunclassorderid = 0; iunrootclassid = 0; iunchildclass = 0;
@@ -933,7 +930,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         if (iclasschild > 0)
         {
             string tmpPath;
-            tmpPath = strupclassname + "," + classid + "";
+            tmpPath = sparentpath + "," + classid + "";
             string strsqls;
             strsqls = "select * from yx_productclass where (yx_parentpath='" + tmpPath + "' or yx_parentpath like '" + tmpPath + ",%') and yx_rootid=" + urootclassid + " order by yx_orderid  ";
             SqlDataAdapter adapterproc = new SqlDataAdapter(strsqls, mysql.con); 	//定义SqlDataAdapter对象实例adapter
@@ -990,24 +987,24 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         int classid;
         classid = Convert.ToInt32(Request.QueryString["yx_id"]);			//自动获取id	
 
-        string path;
-        path = "select yx_child from YX_ProductClass where yx_id=" + classid + "";
-        SqlDataReader chlidre;
-        chlidre = mysql.Re_dr(path);
-        if (chlidre.Read())
+        string sql;
+        sql = "select yx_child from YX_ProductClass where yx_id=" + classid + "";
+        SqlDataReader drchild;
+        drchild = mysql.Re_dr(sql);
+        if (drchild.Read())
         {
 
             // A node with children stops the request here, before the procedure runs.
-            if (Convert.ToInt32(chlidre[0]) > 0)
+            if (Convert.ToInt32(drchild[0]) > 0)
             {
-                chlidre.Close();
+                drchild.Close();
                 DrabeTra.DrabeTra_fc.Show_Msg("你所删栏目下还有子栏目，请先删除子栏目!", "add.aspx");
                 Response.End();
             }
         }
-        chlidre.Close();
+        drchild.Close();
         mysql.Open();
-        YX_sql.YX_ProceducreParameter[] yx_mypar = new YX_sql.YX_ProceducreParameter[1];
+        YX_sql.YX_ProcedureParameter[] yx_mypar = new YX_sql.YX_ProcedureParameter[1];
         yx_mypar[0].L_dbtPType = SqlDbType.Int;//参数类型
         yx_mypar[0].L_iPSize = 4;//参数大小
         yx_mypar[0].L_obPValue = classid;//参数值
