@@ -312,9 +312,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
     public string cutstr(string str)
     {
         int len = str.Length - 1;
-        string b = "";
-        b = str.Substring(0, len);
-        return b;
+        return str.Substring(0, len);
 
     }
     private bool Check_Class(int YX_ID)
@@ -825,7 +823,6 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
                 case "1":
                     sql = "select YX_Spic from YX_Product where YX_ID in (" + js + ")";
                     SqlDataAdapter mycommand = new SqlDataAdapter(sql, ysql.con);
-                    SqlCommand mysqlCommand = new SqlCommand(sql);
                     DataSet dataset = new DataSet();
                     mycommand.Fill(dataset, "tbl");
                     for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
@@ -949,7 +946,6 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
                 case "2":
                     sql = "select YX_Spic from YX_BuyProduct where YX_ID in (" + js + ")";
                     SqlDataAdapter mycommand = new SqlDataAdapter(sql, ysql.con);
-                    SqlCommand mysqlCommand = new SqlCommand(sql);
                     DataSet dataset = new DataSet();
                     mycommand.Fill(dataset, "tbl");
                     for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)

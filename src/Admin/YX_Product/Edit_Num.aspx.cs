@@ -43,7 +43,6 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
                 string str = "select YX_Spic from YX_Product where YX_ID =@YX_ID";
                 SqlDataAdapter sda = new SqlDataAdapter(str, xsql.con);
                 sda.SelectCommand.Parameters.AddWithValue("@YX_ID", (object)wid ?? DBNull.Value);
-                SqlCommand sc = new SqlCommand(str);
                 DataSet ds = new DataSet();
                 sda.Fill(ds, "tbl");
                 string picname = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";
@@ -72,7 +71,6 @@ public partial class Admin_YX_Product_Edit_Num : System.Web.UI.Page
                 string str = "select YX_Spic from yx_buyproduct where YX_ID =@YX_ID";
                 SqlDataAdapter sda = new SqlDataAdapter(str, xsql.con);
                 sda.SelectCommand.Parameters.AddWithValue("@YX_ID", (object)wid ?? DBNull.Value);
-                SqlCommand sc = new SqlCommand(str);
                 DataSet ds = new DataSet();
                 sda.Fill(ds, "tbl");
                 string picname = ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";

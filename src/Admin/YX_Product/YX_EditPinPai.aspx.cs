@@ -20,8 +20,7 @@ public partial class Admin_YX_Product_YX_EditPinPai : System.Web.UI.Page
         if (!IsPostBack)
         {
             Exsql.Open();
-            string sqlstrn = "";
-            sqlstrn = "Select * from YX_PinPai where YX_ID=" + Convert.ToInt32(Request["YX_MID"]) + "";
+            string sqlstrn = "Select * from YX_PinPai where YX_ID=" + Convert.ToInt32(Request["YX_MID"]) + "";
             SqlCommand cmd = new SqlCommand(sqlstrn, Exsql.con);
             SqlDataReader Rs = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             try

@@ -19,7 +19,6 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
         string ChID=Request.QueryString["YX_MID"];  //类别ID  
         if(DrabeTra_fc.RteNum(ChID)==true)
         {
-            SolsaLio_List L = new SolsaLio_List();
             // YX_MID must pass the numeric check first. It is converted to a 16-bit value, so an
             // ID above 32767 throws instead of running the query.
             string SqlStr = "select * from YX_ProductClass where YX_ID="+Convert.ToInt16(ChID);

@@ -40,7 +40,6 @@ public partial class Admin_YX_Product_YX_UpFile2 : System.Web.UI.Page
             filename = sjname() + "." + extention;
 
             string strPath = Server.MapPath("~") + "\\YX_UpFile\\Big\\" + filename;
-            int intLength = (int)FileUpload1.FileContent.Length;
             FileUpload1.PostedFile.SaveAs(strPath);
             Response.Write("<script>parent.document.form1.imgUrl2.value='" + strDir + filename + "';</script>");
             
@@ -48,8 +47,6 @@ public partial class Admin_YX_Product_YX_UpFile2 : System.Web.UI.Page
     }
     public string sjname()  //产生文件随机名
     {
-        string strstr = null;
-        strstr = DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
-        return strstr;
+        return DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
     }
 }

@@ -35,7 +35,6 @@ public partial class Admin_YX_Product_YX_UpFile3 : System.Web.UI.Page
 
             filename = sjname() + "." + tailName;
             string savepath = Server.MapPath("~") + "\\YX_UpFile\\Small\\" + filename;
-            FileUpload1.FileContent.Length.ToString();
             FileUpload1.PostedFile.SaveAs(savepath);
             Response.Write
                 ("<script>parent.document.form1.imgUrl2.value='" + SS + filename + "';</script>");
@@ -44,9 +43,7 @@ public partial class Admin_YX_Product_YX_UpFile3 : System.Web.UI.Page
 
     public string sjname()
     {
-        string sjname = null;
-        sjname = DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
-        return sjname;
+        return DateTime.Now.ToString("yyyyMMddHHmmssfff") + new Random().Next(1000, 9999);
     }
 
 }

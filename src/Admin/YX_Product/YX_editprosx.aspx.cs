@@ -17,8 +17,7 @@ public partial class Admin_YX_Product_YX_editprosx : System.Web.UI.Page
         if (!IsPostBack)
         {
             Exsql.Open();
-            string sqlstrn = "";
-            sqlstrn = "Select * from YX_prosx where YX_ID=" + Convert.ToInt16(Request["YX_id"]) + "";
+            string sqlstrn = "Select * from YX_prosx where YX_ID=" + Convert.ToInt16(Request["YX_id"]) + "";
             SqlCommand cmd = new SqlCommand(sqlstrn, Exsql.con);
             SqlDataReader Rs = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             try

@@ -143,8 +143,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         adapter.SelectCommand = cmd;							//通过Command对象填充
         DataSet myds = new DataSet();
         adapter.Fill(myds, "tb");
-        DataTable mydt = new DataTable();
-        mydt = myds.Tables["tb"];
+        DataTable mydt = myds.Tables["tb"];
         string strclass = "";
         for (int myforeach = 0; myforeach < mydt.Rows.Count; myforeach++)
         {
@@ -280,10 +279,8 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         adapter.SelectCommand = cmd;							//通过Command对象填充
         DataSet myds = new DataSet();
         adapter.Fill(myds, "tb");
-        DataTable mydt = new DataTable();
-        mydt = myds.Tables["tb"];
-        DataRow dr;
-        dr = mydt.Rows[0];
+        DataTable mydt = myds.Tables["tb"];
+        DataRow dr = mydt.Rows[0];
         lm.Text = dr["yx_classname"].ToString();
         string yx_parentpath = dr["yx_parentpath"].ToString();
         string[] stryx1;
@@ -721,10 +718,8 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     itmpid = Convert.ToInt32(moveclass["yx_orderid"]);
                     inewrootid = Convert.ToInt32(moveclass["yx_rootid"]);
                     itmpdep = Convert.ToInt32(moveclass["yx_depath"]);
-                    int iparent = Convert.ToInt32(moveclass["YX_ParentID"]);
 
                 }
-                moveclass.Close();
                 moveclass.Close();
                 int maxorderid;
                 if (ich > 0)//底下有子元素
@@ -859,10 +854,8 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 DrabeTra.DrabeTra_fc.Show_Msg("你已经在最顶级!");
                 Response.End();
             }
-            int b = Convert.ToInt32(dr["yx_previd"]);
             iNextClassID = Convert.ToInt32(dr["yx_nextid"]);
             iclasschild = Convert.ToInt32(dr["yx_child"]);
-            int tmporder = Convert.ToInt32(dr["yx_orderid"]);
             urootclassid = Convert.ToInt32(dr["yx_rootid"]);
             sparentpath = Convert.ToString(dr["yx_parentpath"]);
         }
@@ -875,7 +868,6 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         {
             iunclassid = Convert.ToInt32(drs["yx_id"]);
             miparentid = Convert.ToInt32(drs["yx_previd"]);
-            int iunnextclassid = Convert.ToInt32(drs["yx_nextid"]);
             iunchildclass = Convert.ToInt32(drs["yx_child"]);
             iunclassorderid = Convert.ToInt32(drs["yx_orderid"]);
             iunparentclass = Convert.ToInt32(drs["yx_parentid"]);
@@ -1011,7 +1003,7 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         yx_mypar[0].L_pdDirection = ParameterDirection.Input;//传参方式
         yx_mypar[0].L_strPName = "@id";//参数名
         int i = mysql.YX_PROCEDURE_NonQuery("Pro_deleteProclass", yx_mypar);
-        while (i == 0)
+        if (i == 0)
         {
             DrabeTra_fc.Show_Msg("删除成功!", "add.aspx");
             Response.End();

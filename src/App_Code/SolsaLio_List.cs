@@ -1,6 +1,0 @@
-namespace DrabeTra
-{
-    public class SolsaLio_List
-    {
-    }
-}
