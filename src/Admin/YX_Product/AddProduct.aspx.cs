@@ -123,7 +123,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
 
             if (Request.Form["keyword"] != null)
             {
-                searchkey = HttpUtility.UrlDecode(Request.Form["keyword"].ToString());
+                searchkey = HttpUtility.UrlDecode(Request.Form["keyword"]);
             }
             else if (Request.QueryString["searchkey"] != null)
             {
@@ -132,7 +132,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
 
             if (Request["searchtype"] != null)
             {
-                searchtype = Request["searchtype"].ToString();
+                searchtype = Request["searchtype"];
             }
             bind(fla, classid, PinPai, searchkey, searchtype);
             
@@ -449,12 +449,12 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             Label4.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
             if (!pds.IsFirstPage)
             {
-                prev1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + Convert.ToInt32(i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
+                prev1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + (i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
             }
             start1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=1&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             if (!pds.IsLastPage)
             {
-                next1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + Convert.ToInt32(i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
+                next1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + (i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             }
             max1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + pds.PageCount + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
 
@@ -482,12 +482,12 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             Label2.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
             if (!pds.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + Convert.ToInt32(i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + (i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
             }
             start.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=1&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             if (!pds.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + Convert.ToInt32(i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + (i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             }
             max.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + pds.PageCount + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             if (!IsPostBack)
@@ -620,12 +620,12 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             Label4.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
             if (!pds.IsFirstPage)
             {
-                prev1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + Convert.ToInt32(i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
+                prev1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + (i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
             }
             start1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=1&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             if (!pds.IsLastPage)
             {
-                next1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + Convert.ToInt32(i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
+                next1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + (i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             }
             max1.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + pds.PageCount + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
 
@@ -655,12 +655,12 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             Label2.Text = "共有" + pds.DataSourceCount + "条记录　" + pds.PageSize + "/页";
             if (!pds.IsFirstPage)
             {
-                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + Convert.ToInt32(i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
+                prev.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + (i - 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"];
             }
             start.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=1&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             if (!pds.IsLastPage)
             {
-                next.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + Convert.ToInt32(i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
+                next.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&ipage=" + (i + 1) + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
             }
             max.NavigateUrl = Request.CurrentExecutionFilePath + "?searchkey=" + searchkey + "&searchtype=" + searchtype + "&iPage=" + pds.PageCount + "&YX_FS=" + Request.QueryString["YX_FS"] + "&classroot=" + Request.QueryString["classroot"] + "&YX_fla=" + fla + "&pinpai=" + Request.QueryString["pinpai"] + "";
 
@@ -887,7 +887,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         if (Request["fsh"] != null)
         {
             ysql.Open();
-            string YX_dgid = SafeIdList(Request["fsh"].ToString());
+            string YX_dgid = SafeIdList(Request["fsh"]);
             string YX_ver = Request["fver"].ToString();
             if (YX_ver == "0")
             {
@@ -911,7 +911,7 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         if (Request["bsh"] != null)
         {
             ysql.Open();
-            string YX_bg = SafeIdList(Request["bsh"].ToString());
+            string YX_bg = SafeIdList(Request["bsh"]);
             string YX_bver = Request["bver"].ToString();
             if (YX_bver == "0")
             {
@@ -1108,13 +1108,11 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             if (s == Convert.ToInt16(row["YX_ID"]))
             {
 
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + " selected=selected>";
+                re = re + "<option value=" + row["YX_ID"] + " selected=selected>";
             }
             else
             {
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + ">";
+                re = re + "<option value=" + row["YX_ID"] + ">";
             }
             if (Convert.ToInt16(row["YX_ParentID"]) == 0)
             {
@@ -1167,13 +1165,11 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             if (s == Convert.ToInt16(row["YX_ID"]))
             {
 
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + " selected=selected>";
+                re = re + "<option value=" + row["YX_ID"] + " selected=selected>";
             }
             else
             {
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + ">";
+                re = re + "<option value=" + row["YX_ID"] + ">";
             }
             if (Convert.ToInt16(row["YX_ParentID"]) == 0)
             {
@@ -1225,13 +1221,11 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
             if (s == Convert.ToInt16(row["YX_ID"]))
             {
 
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + " selected=selected>";
+                re = re + "<option value=" + row["YX_ID"] + " selected=selected>";
             }
             else
             {
-                Object o = re;
-                re = o + "<option value=" + row["YX_ID"] + ">";
+                re = re + "<option value=" + row["YX_ID"] + ">";
             }
 
             re += HttpUtility.HtmlEncode(row["YX_PinPaiName"].ToString());

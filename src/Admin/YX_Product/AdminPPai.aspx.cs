@@ -58,7 +58,7 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         MyComm.Parameters[0].Value =Name1;
 
         MyComm.Parameters.Add(new SqlParameter("@YX_ClassID",SqlDbType.VarChar, 50));
-        MyComm.Parameters[1].Value =  Request.Form["classroot"].ToString();
+        MyComm.Parameters[1].Value =  Request.Form["classroot"];
 
         MyComm.Parameters.Add(new SqlParameter("@YX_pinpaipic",SqlDbType.VarChar, 50));
         // With no file chosen the picture column is saved as an empty string.
@@ -140,12 +140,12 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         Label2.Text="共有"+S.DataSourceCount +"条记录　"+S.PageSize+"/页";
         if (!(S.IsFirstPage))
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(cpindex) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (cpindex - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1";
         if (!(S.IsLastPage))
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(cpindex) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (cpindex + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + S.PageCount;
         
@@ -190,12 +190,12 @@ public partial class Admin_YX_Product_AdminPPai : System.Web.UI.Page
         Label2.Text = "共有" + S.DataSourceCount + "条记录　" + S.PageSize + "/页";
         if (!(S.IsFirstPage))
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(cpindex) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (cpindex - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1";
         if (!(S.IsLastPage))
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (Convert.ToInt32(cpindex) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?ipage=" + (cpindex + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + S.PageCount;
         

@@ -21,9 +21,9 @@ public partial class Admin_YX_Product_RetPinpai : System.Web.UI.Page
     {
         if (Request["state"] != null)
         {
-            string dr = Request["state"].ToString();
+            string state = Request["state"];
             
-            SqlDataAdapter objDataAdapter = new SqlDataAdapter("select * from YX_PinPai where YX_ClassID=" + Convert.ToInt16(dr), Exsql.con);
+            SqlDataAdapter objDataAdapter = new SqlDataAdapter("select * from YX_PinPai where YX_ClassID=" + Convert.ToInt16(state), Exsql.con);
             DataSet objDataSet = new DataSet("PinPai");
             Exsql.Open();
             objDataAdapter.Fill(objDataSet);

@@ -138,14 +138,14 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
         Label2.Text = "共有" + S.DataSourceCount + "条记录　" + S.PageSize + "/页";
         if (!(S.IsFirstPage))
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(cpindex) - 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (cpindex - 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         if (!(S.IsLastPage))
         {
             // The lower-case "ipage" key still matches, because Request lookups ignore case.
             next.NavigateUrl = Request.CurrentExecutionFilePath +
-                "?ipage=" + (Convert.ToInt32(cpindex) + 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
+                "?ipage=" + (cpindex + 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + S.PageCount + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
 
@@ -194,13 +194,13 @@ public partial class Admin_YX_Product_YX_AdminTemp : System.Web.UI.Page
         Label2.Text = "共有" + S.DataSourceCount + "条记录　" + S.PageSize + "/页";
         if (!(S.IsFirstPage))
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (Convert.ToInt32(cpindex) - 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + (cpindex - 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=1&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         if (!(S.IsLastPage))
         {
             next.NavigateUrl = Request.CurrentExecutionFilePath +
-                "?ipage=" + (Convert.ToInt32(cpindex) + 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
+                "?ipage=" + (cpindex + 1) + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?iPage=" + S.PageCount + "&Stat=" + HttpUtility.UrlEncode(Request["Stat"]);
 

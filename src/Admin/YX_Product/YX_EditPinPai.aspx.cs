@@ -71,19 +71,19 @@ public partial class Admin_YX_Product_YX_EditPinPai : System.Web.UI.Page
             UpF.UploadPic(photo);
             PhotoPath = UpF._NewFileName;
 
-            if (System.IO.File.Exists(Server.MapPath("~") + imgUrl.Text.ToString()))
-                System.IO.File.Delete(Server.MapPath("~") + imgUrl.Text.ToString());
+            if (System.IO.File.Exists(Server.MapPath("~") + imgUrl.Text))
+                System.IO.File.Delete(Server.MapPath("~") + imgUrl.Text);
 
         }
         else
         {
-            PhotoPath = imgUrl.Text.ToString();
+            PhotoPath = imgUrl.Text;
         }
         string sqlstr = "update YX_PinPai set YX_PinPaiName='" + DrabeTra_fc.newstr(TextBox1.Text) + "',YX_ClassID=@ClassID,YX_pinpaipic=@PinPaiPic,YX_panpaitj=" + jr + ",YX_panpaicontent=@PanPaiContent where YX_ID=" + Convert.ToInt32(HiddenField1.Value) + "";
         SqlCommand cmd = new SqlCommand(sqlstr, Exsql.con);
-        cmd.Parameters.AddWithValue("@ClassID", Request.Form["classroot"].ToString());
+        cmd.Parameters.AddWithValue("@ClassID", Request.Form["classroot"]);
         cmd.Parameters.AddWithValue("@PinPaiPic", PhotoPath ?? "");
-        cmd.Parameters.AddWithValue("@PanPaiContent", TextBox2.Text.ToString());
+        cmd.Parameters.AddWithValue("@PanPaiContent", TextBox2.Text);
         Exsql.Open();
         try
         {

@@ -40,7 +40,7 @@ public partial class Admin_YX_Product_YX_UDClass : System.Web.UI.Page, IRequires
             NextID=Convert.ToInt16(Ds.Tables["temp1"].Rows[0]["YX_NextID"]);
             // Appending this category's own ID gives the path prefix shared by all of its
             // descendants.
-            ParentPath=Ds.Tables["temp1"].Rows[0]["YX_ParentPath"].ToString()+","+ChID.ToString ();
+            ParentPath=Ds.Tables["temp1"].Rows[0]["YX_ParentPath"].ToString()+","+ChID;
             OrderID=Convert.ToInt16(Ds.Tables["temp1"].Rows[0]["YX_OrderID"]);
             Child=Convert.ToInt16(Ds.Tables["temp1"].Rows[0]["YX_Child"]);
             if(Child>0)

@@ -226,7 +226,7 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         if (!Pds1.IsFirstPage)
         {
             // The prev and next links are left unset on the first and last pages.
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + (Convert.ToInt32(ipage) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + (ipage - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=1";
 
@@ -234,7 +234,7 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         {
             // The parameter is written "ipage" here. Request lookups ignore case, so it still
             // reaches the iPage read above.
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&ipage=" + (Convert.ToInt32(ipage) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&ipage=" + (ipage + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + Pds1.PageCount;
 
@@ -295,12 +295,12 @@ public partial class Admin_YX_Product_YX_prosx : System.Web.UI.Page
         Label2.Text = "共有" + Pds1.DataSourceCount + "条记录　" + Pds1.PageSize + "/页";
         if (!Pds1.IsFirstPage)
         {
-            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + (Convert.ToInt32(ipage) - 1);
+            prev.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + (ipage - 1);
         }
         start.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=1";
         if (!Pds1.IsLastPage)
         {
-            next.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&ipage=" + (Convert.ToInt32(ipage) + 1);
+            next.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&ipage=" + (ipage + 1);
         }
         max.NavigateUrl = Request.CurrentExecutionFilePath + "?YX_FS=" + fs + "&yx_parentid=" + parentid + "&YX_MID=" + mid + "&iPage=" + Pds1.PageCount;
 

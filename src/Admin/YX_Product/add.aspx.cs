@@ -64,11 +64,11 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                     Panel3.Visible = false;
                     if (Request["keyword"] != null)
                     {
-                        keyword = Request["keyword"].ToString();
+                        keyword = Request["keyword"];
                     }
                     if (Request["searchtype"] != null)
                     {
-                        searchtype = Request["searchtype"].ToString();
+                        searchtype = Request["searchtype"];
                     }
                     classbind();
                     break;
