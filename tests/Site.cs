@@ -16,6 +16,7 @@ public class Site : IDisposable
 {
     public const string Base = "http://127.0.0.1:18080/Admin/YX_Product/";
     public static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+    static int started;
     readonly Process process;
     readonly HttpClient http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true });
 
@@ -23,7 +24,7 @@ public class Site : IDisposable
     {
         var info = new ProcessStartInfo("bash", "start.sh --fresh") { WorkingDirectory = Root, RedirectStandardOutput = true, RedirectStandardError = true };
         info.Environment["PORT"] = "18080";
-        info.Environment["FCGI_PORT"] = "19000";
+        info.Environment["FCGI_PORT"] = (19000 + started++).ToString();
         process = Process.Start(info);
         process.OutputDataReceived += (s, e) => { };
         process.ErrorDataReceived += (s, e) => { };
