@@ -320,8 +320,8 @@ public partial class Admin_YX_Product_AddProduct : System.Web.UI.Page
         string strsql = "select * from YX_ProductClass where YX_ID=" + YX_ID;
         SolsaLio_DB class_db = new SolsaLio_DB();
         DataSet dsclass = class_db.Db_ds(strsql, "isdel");
-        int YX_childid = Convert.ToInt16(dsclass.Tables["isdel"].Rows[0]["YX_Child"]);
-        if (YX_childid != 0)
+        int YX_child = Convert.ToInt16(dsclass.Tables["isdel"].Rows[0]["YX_Child"]);
+        if (YX_child != 0)
         {
             return false;
         }

@@ -876,17 +876,17 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
         }
         drs.Close();
         drs.Dispose();
-        int tmpsql = 0;
+        int tmpnextid = 0;
         // The node after classid must now point back to the previous sibling, which is about to
         // follow classid.
         if (iNextClassID != 0)
         {
-            tmpsql = mysql.YX_Execint("select yx_id from yx_productclass where yx_previd=" + classid + "");
+            tmpnextid = mysql.YX_Execint("select yx_id from yx_productclass where yx_previd=" + classid + "");
         }
         string strsql1, strsql2, strsql3, strsql4, strsql5, strsql6;
         if (iNextClassID != 0)
         {
-            strsql1 = "update yx_productclass set yx_previd=" + iunclassid + " where yx_id=" + tmpsql + "";
+            strsql1 = "update yx_productclass set yx_previd=" + iunclassid + " where yx_id=" + tmpnextid + "";
             mysql.YX_ExecSql(strsql1);
         }
         if (miparentid != 0)
