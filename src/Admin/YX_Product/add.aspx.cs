@@ -810,7 +810,6 @@ public partial class Admin_YX_Product_add : System.Web.UI.Page
                 DrabeTra.DrabeTra_fc.Show_Msg("你已经在最下级!", "add.aspx");
                 Response.End();
             }
-            dr.Close();
         }
     }
     /// <summary>
